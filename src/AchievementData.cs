@@ -1,0 +1,17 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class AchievementData
+{
+    public int id;
+    public int achieveType;
+    public int needNum;
+    public int rewardId;
+    public int rewardNum;
+    public bool isBigReward;
+    /// <summary>
+    /// Ascending sort key used by GetCurAvhieveData.
+    /// </summary>
+    public int sortIndex;
+}

@@ -1,0 +1,92 @@
+using System;
+using UnityEngine;
+
+public class AndroidNativeUtils : MonoBehaviour
+{
+	public static AndroidNativeUtils Instance;
+
+	private AndroidJavaObject m_AndroidObject;
+
+	private void Awake()
+	{
+		// The first instance to wake keeps Instance; later ones do not replace it.
+		bool flag = AndroidNativeUtils.Instance == null;
+		if (flag)
+		{
+			AndroidNativeUtils.Instance = this;
+		}
+	}
+
+	private void Start()
+	{
+	}
+
+	public AndroidJavaClass MainActivity
+	{
+		get
+		{
+			AndroidJavaClass result;
+			try
+			{
+				// Any exception while creating the Java class, such as when not running on
+				// Android, makes this return null.
+				AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+				result = androidJavaClass;
+			}
+			catch (Exception)
+			{
+				result = null;
+            }
+            return result;
+        }
+    }
+
+	public AndroidJavaObject currentActivity
+	{
+		get
+		{
+			AndroidJavaObject result;
+            try
+            {
+                // When MainActivity is null, the call throws NullReferenceException, which is
+                // caught here, so the result is null.
+                AndroidJavaObject androidJavaObject = this.MainActivity.GetStatic<AndroidJavaObject>("currentActivity");
+				result = androidJavaObject;
+			}
+            catch (Exception)
+            {
+				result = null;
+            }
+            return result;
+        }
+    }
+
+	/// <summary>
+	/// These call static Java methods through m_AndroidObject, which must be set first. Java-side
+	/// exceptions are not caught here.
+	/// </summary>
+	public bool Call_bool(string MethonName, params object[] args)
+	{
+		return this.m_AndroidObject.CallStatic<bool>(MethonName, args);
+	}
+	public string Call_string(string MethonName, params object[] args)
+	{
+        return this.m_AndroidObject.CallStatic<string>(MethonName, args);
+    }
+    public long Call_long(string MethonName, params object[] args)
+    {
+        return this.m_AndroidObject.CallStatic<long>(MethonName, args);
+    }
+    public int Call_int(string MethonName, params object[] args)
+    {
+        return this.m_AndroidObject.CallStatic<int>(MethonName, args);
+    }
+    public float Call_float(string MethonName, params object[] args)
+    {
+        return this.m_AndroidObject.CallStatic<float>(MethonName, args);
+    }
+    public void Call(string MethonName, params object[] args)
+    {
+        this.m_AndroidObject.CallStatic(MethonName, args);
+    }
+}

@@ -1,0 +1,268 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Opens panels as prefab instances under this transform and tracks them on a static stack. At most
+/// one panel of each UIType is open at a time.
+/// </summary>
+public class UIManager : MonoBehaviour
+{
+	public static UIManager Instance;
+	public bool HaveOpenSign
+	{
+		get
+		{
+			return haveOpenSign;
+		}
+		set
+		{
+			haveOpenSign = value;
+		}
+	}
+
+	public DateTime GetFirstLoginDayTime()
+	{
+		// Written with DateTime.ToString() and read with Convert.ToDateTime, both in the current
+		// culture, so the stored text must stay parseable under that culture.
+		string timeStr = PlayerPrefs.GetString(UIManager.FIRST_DAY_LOGIN_TIME, string.Empty);
+		if (timeStr != string.Empty)
+		{
+			return Convert.ToDateTime(timeStr);
+		}
+		else
+		{
+			PlayerPrefs.SetString(UIManager.FIRST_DAY_LOGIN_TIME, DateTime.Now.ToString());
+			return DateTime.Now;
+		}
+	}
+
+	private void Awake()
+	{
+		Instance = this;
+		// Disables all Unity logging for the session, including Debug.Log from every other script.
+		Debug.unityLogger.logEnabled = false;
+	}
+
+	private void Start()
+	{
+		// Called for its side effect: the first run stores the launch time.
+		GetFirstLoginDayTime();
+	}
+
+	private void Update()
+	{
+		// The flag only resets itself; nothing else reads it here.
+		if (this.test)
+		{
+			this.test = false;
+        }
+    }
+
+	public UIClass CreateUI(UIType _type)
+	{
+		// Check is false when this type is already on the stack. Then nothing is created and null
+		// is returned.
+		bool flag = !this.Check(_type);
+		UIClass result;
+		if (flag)
+		{
+			result = null;
+        }
+        else
+        {
+            UIClass uiclass = null;
+			GameObject obj = null;
+			// A UIType with no case here returns null and pushes nothing.
+			switch (_type)
+			{
+			    case UIType.UI_MAIN:
+				    uiclass = new UIClass();
+				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/MainUi"),base.transform);
+				    uiclass.obj = obj;
+				    uiclass.type = _type;
+				    UIManager.m_stack.Push(uiclass);
+				    break;
+			    case UIType.UI_ATM:
+				    uiclass = new UIClass();
+				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/MoneyExchangePanel"), base.transform);
+				    uiclass.obj = obj;
+				    uiclass.type = _type;
+				    UIManager.m_stack.Push(uiclass);
+				    break;
+			    case UIType.UI_ROTARY:
+				    uiclass = new UIClass();
+				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/RotaryPanel"), base.transform);
+				    uiclass.obj = obj;
+				    uiclass.type = _type;
+				    UIManager.m_stack.Push(uiclass);
+				    break;
+			    case UIType.UI_RANK:
+				    uiclass = new UIClass();
+				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/RankPanel"), base.transform);
+				    uiclass.obj = obj;
+				    uiclass.type = _type;
+				    UIManager.m_stack.Push(uiclass);
+				    break;
+			    case UIType.UI_SHOP:
+				    uiclass = new UIClass();
+				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/ShopPanel"), base.transform);
+				    uiclass.obj = obj;
+				    uiclass.type = _type;
+				    UIManager.m_stack.Push(uiclass);
+				    break;
+			    case UIType.UI_GIFT_PACKAGE:
+				    uiclass = new UIClass();
+				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/GiftPackagePanel"),base.transform);
+				    uiclass.obj = obj;
+				    uiclass.type = _type;
+				    UIManager.m_stack.Push(uiclass);
+				    break;
+			    case UIType.UI_SIGN_PANEL:
+				    uiclass = new UIClass();
+				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/signPanel"),base.transform);
+				    uiclass.obj = obj;
+				    uiclass.type = _type;
+				    UIManager.m_stack.Push(uiclass);
+				    break;
+			    case UIType.UI_CASH_CARD:
+				    uiclass = new UIClass();
+				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/CashCardPanel"),base.transform);
+				    uiclass.obj = obj;
+				    uiclass.type = _type;
+				    UIManager.m_stack.Push(uiclass);
+				    break;
+                case UIType.UI_GAME_OVER:
+                    uiclass = new UIClass();
+                    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/GameOverPanel"), base.transform);
+                    uiclass.obj = obj;
+                    uiclass.type = _type;
+                    UIManager.m_stack.Push(uiclass);
+                    break;
+
+                case UIType.UI_FINISH_LEVEL:
+				    uiclass = new UIClass();
+				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/WinPanel"), base.transform);
+				    uiclass.obj = obj;
+				    uiclass.type = _type;
+				    UIManager.m_stack.Push(uiclass);
+				    break;
+			    case UIType.UI_EVALUATE:
+				    uiclass = new UIClass();
+				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/EvaluatePanel"), base.transform);
+				    uiclass.obj = obj;
+				    uiclass.type = _type;
+				    UIManager.m_stack.Push(uiclass);
+				    break;
+			    case UIType.UI_SETTING:
+				    uiclass = new UIClass();
+				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/SettingPanel"), base.transform);
+				    uiclass.obj = obj;
+				    uiclass.type = _type;
+				    UIManager.m_stack.Push(uiclass);
+				    break;
+			    case UIType.UI_ACHIEVEMENT:
+				    uiclass = new UIClass();
+				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/AchievePanel"), base.transform);
+				    uiclass.obj = obj;
+				    uiclass.type = _type;
+				    UIManager.m_stack.Push(uiclass);
+				    break;
+			    case UIType.UI_INSERT_AD_TIP:
+				    uiclass = new UIClass();
+				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/InterstitialTipPanel"), base.transform);
+				    uiclass.obj = obj;
+				    uiclass.type = _type;
+				    UIManager.m_stack.Push(uiclass);
+				    break;
+			    case UIType.UI_NO_AD_TIP:
+				    uiclass = new UIClass();
+				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/NoAdTipPanel"), base.transform);
+				    uiclass.obj = obj;
+				    uiclass.type = _type;
+				    UIManager.m_stack.Push(uiclass);
+				    break;
+			}
+			result = uiclass;
+		}
+		return result;
+	}
+
+	private bool Check(UIType type)
+	{
+		bool result;
+		if (UIManager.m_stack.Count > 0)
+		{
+			// Scans the whole stack, not just the top, so a type buried under other panels still
+			// blocks reopening.
+			foreach (UIClass uiclass in UIManager.m_stack)
+			{
+				bool flag = uiclass.type == type;
+				if (flag)
+				{
+					result = false;
+					return result;
+				}
+			}
+        }
+		result = true;
+		return result;
+	}
+
+	/// <summary>
+	/// Removes only the top panel, whatever its type. To close a lower panel, everything above it
+	/// must be popped first.
+	/// </summary>
+	public void PopUi()
+	{
+		bool flag = UIManager.m_stack.Count > 0;
+		if (flag)
+		{
+			UIClass uiclass = UIManager.m_stack.Pop();
+			// Destroy takes effect at the end of the frame, but the entry is already off the
+			// stack.
+			UnityEngine.Object.Destroy(uiclass.obj);
+		}
+	}
+
+	public void PopAll()
+	{
+		bool flag = UIManager.m_stack.Count > 0;
+		while (flag)
+		{
+			this.PopUi();
+			flag = (UIManager.m_stack.Count > 0);
+		}
+	}
+
+	/// <summary>
+	/// Returns null when no panel is open.
+	/// </summary>
+	public UIClass PeekUi()
+	{
+		bool flag = UIManager.m_stack.Count > 0;
+		UIClass result;
+		if (flag)
+		{
+			UIClass uiclass = UIManager.m_stack.Peek();
+			result = uiclass;
+		}
+		else
+		{
+			result = null;
+        }
+        return result;
+    }
+	/// <summary>
+	/// Static, so entries persist across scene loads. An entry leaves only through PopUi or PopAll,
+	/// and until then it blocks its type in Check.
+	/// </summary>
+	public static Stack<UIClass> m_stack = new Stack<UIClass>();
+    private bool haveOpenSign;
+
+    private const string FIRST_DAY_LOGIN_TIME = "FIRST_DAY_LOGIN_TIME";
+
+    public bool test;
+}
