@@ -19,6 +19,7 @@ public class AndroidNativeUtils : MonoBehaviour
 
 	private void Start()
 	{
+		this.m_AndroidObject = this.currentActivity;
 	}
 
 	public AndroidJavaClass MainActivity
