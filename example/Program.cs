@@ -57,10 +57,12 @@ public static class Host
         switch (words[0])
         {
             case "show":
-                Show(words.Length > 1 ? words[1] : null);
+                Show(words.Length > 1 ? string.Join(" ", words.Skip(1)) : null);
                 break;
             case "click":
-                Click(Find(words[1], words.Length > 2 ? int.Parse(words[2]) : 1));
+                int index;
+                bool numbered = words.Length > 2 && int.TryParse(words[words.Length - 1], out index);
+                Click(Find(string.Join(" ", words.Skip(1).Take(words.Length - (numbered ? 2 : 1))), numbered ? int.Parse(words[words.Length - 1]) : 1));
                 break;
             case "type":
                 Find(words[1], 1).GetComponent<InputField>().text = rest;

@@ -42,11 +42,30 @@ public static class Game
     /// <summary>Runs console commands and returns what they printed.</summary>
     public static string Run(params string[] commands)
     {
-        int start = Out.GetStringBuilder().Length;
-        foreach (string command in commands)
+        return During(() =>
         {
-            Host.Execute(command);
+            foreach (string command in commands)
+            {
+                Host.Execute(command);
+            }
+        });
+    }
+
+    /// <summary>Runs frames until the condition holds, for at most ten seconds.</summary>
+    public static void WaitUntil(Func<bool> condition)
+    {
+        for (int frame = 0; frame < 300 && !condition(); frame++)
+        {
+            Run("wait 0.03");
         }
+        Assert.True(condition());
+    }
+
+    /// <summary>What the action printed.</summary>
+    public static string During(Action action)
+    {
+        int start = Out.GetStringBuilder().Length;
+        action();
         return Out.ToString().Substring(start);
     }
 
