@@ -65,4 +65,25 @@ public class CoreTests
         Assert.Contains("ad: interstitial", Game.During(ads.CheckShowInsertOverGame));
         Assert.Equal(0, ads.TimesAfterLastInsert);
     }
+
+    [Fact]
+    public void WalletClampsAtZeroAndCountsOnlyGainsForAchievements()
+    {
+        Game.LaunchAtMenu();
+        UserDataManager.Instance.ChangeExchangeNote(3);
+        UserDataManager.Instance.ChangeExchangeNote(-5);
+        Assert.Equal(0, UserDataManager.Instance.ExchangeNote);
+        UserDataManager.Instance.ChangeDollar(300);
+        UserDataManager.Instance.ChangeDollar(-500);
+        Assert.Equal(0, UserDataManager.Instance.Dollar);
+        Assert.Equal(300, AchievementManager.Instance.TotalGetCashNum);
+    }
+
+    [Fact]
+    public void LanguageTableBreaksLinesAndMarksUnknownKeys()
+    {
+        Game.LaunchAtMenu();
+        Assert.Contains("\n", LanguageManager.Instance.GetLanguageByKey(LanguageManager.CASH_CARD_DESCRIPTION));
+        Assert.Equal("不存在的多语言key", LanguageManager.Instance.GetLanguageByKey("missing"));
+    }
 }
