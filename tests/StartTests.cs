@@ -48,6 +48,11 @@ public class StartTests
         // Once a launch: back at the menu the panel does not open again.
         Game.Run("click signPanel/Bg/closeButton", "type InputField Ann", "click okButton", "click playButton", "send LevelManager FailedThisLevel", "wait 2.1", "click GameOverPanel/homeButton");
         Assert.Equal(UIType.UI_MAIN, Game.Top);
+        Game.Launch(keepPrefs: true);
+        Assert.Equal(UIType.UI_SIGN_PANEL, Game.Top);
+        PlayerPrefs.SetString("FIRST_DAY_LOGIN_TIME", DateTime.Now.AddDays(-9).ToString());
+        Game.Launch(keepPrefs: true);
+        Assert.Equal(UIType.UI_MAIN, Game.Top);
     }
 
     [Fact]
