@@ -99,8 +99,6 @@ namespace UnityEngine
             return found;
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().Find(c => true); }
-
         public List<T> GetComponentsInChildren<T>()
         {
             var found = new List<T>();
@@ -174,7 +172,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public List<T> GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
@@ -220,7 +217,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled = true;
     }
 
     public class MonoBehaviour : Behaviour

@@ -30,7 +30,7 @@ namespace UnityEngine
                 again = false;
                 foreach (MonoBehaviour b in behaviours.ToArray())
                 {
-                    if (b != null && b.awoken && !b.started && b.enabled && b.gameObject.activeInHierarchy)
+                    if (b != null && b.awoken && !b.started && b.gameObject.activeInHierarchy)
                     {
                         b.started = true;
                         b.Call("Start");
@@ -40,7 +40,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in behaviours.ToArray())
             {
-                if (b != null && b.started && b.enabled && b.gameObject.activeInHierarchy) b.Call("Update");
+                if (b != null && b.started && b.gameObject.activeInHierarchy) b.Call("Update");
             }
             foreach (var timer in timers.ToArray())
             {

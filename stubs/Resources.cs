@@ -39,7 +39,7 @@ namespace UnityEngine
             else if (Directory.Exists(Path.GetDirectoryName(Path.Combine(Root, path)))
                 && Directory.GetFiles(Path.GetDirectoryName(Path.Combine(Root, path)), Path.GetFileName(path) + ".*").Length > 0)
             {
-                result = (Object)Activator.CreateInstance(type == typeof(Object) ? typeof(Object) : type);
+                result = (Object)Activator.CreateInstance(type);
                 result.name = Path.GetFileName(path);
             }
             if (result != null) cache[path] = result;
