@@ -156,7 +156,7 @@ public static class Host
             {
                 continue;
             }
-            object[] args = m.GetParameters().Select((p, i) => i == 0 && arg != null ? Convert(arg, p.ParameterType) : Type.Missing).ToArray();
+            object[] args = m.GetParameters().Select((p, i) => i == 0 && arg != null ? Convert(arg, p.ParameterType) : p.IsDefined(typeof(ParamArrayAttribute), false) ? Array.CreateInstance(p.ParameterType.GetElementType(), 0) : Type.Missing).ToArray();
             object result = m.Invoke(component, BindingFlags.OptionalParamBinding, null, args, CultureInfo.InvariantCulture);
             if (result != null)
             {

@@ -139,7 +139,7 @@ public class MenuTests
         Assert.False(Game.Shown("enterButton"));
         UserDataManager.Instance.Dollar = 20000;
         string output = Game.Run("click changeDesImage", "click CashCardUiItem 2", "click enterButton", "type InputField ann@example.org", "click sendButton");
-        Assert.Contains("TkEvent(TK_EXCHANGE_CASH_CARD, Google Play 10$10$ Email:ann@example.org)", output);
+        Assert.Contains("TkEvent(TK_EXCHANGE_CASH_CARD, Google Play10$ Email:ann@example.org)", output);
         Assert.Equal(8000, UserDataManager.Instance.Dollar);
         Assert.Equal("8000", Game.TextOf("CashCardPanel/Cash/Text"));
     }

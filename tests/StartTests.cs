@@ -12,6 +12,7 @@ public class StartTests
         Assert.True(Game.Shown("Canvas/MainUi/AllContain/Buttons/playButton"));
         Assert.Equal(3, LevelManager.Instance.levelNum);
         Assert.NotEqual(string.Empty, PlayerPrefs.GetString("FIRST_DAY_LOGIN_TIME", string.Empty));
+        Assert.Contains("java: com.unity3d.player.UnityPlayer.currentActivity GetName()", Game.Run("send GameManager Call_string GetName"));
     }
 
     [Fact]
