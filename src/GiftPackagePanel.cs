@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,13 +38,13 @@ public class GiftPackagePanel : MonoBehaviour {
                 return DateTime.MinValue;
             }
 
-            // The value is read back with the current culture's format, the same format ToString
-            // used when it was saved.
-            return Convert.ToDateTime(timeStr);
+            // Saved and read in the invariant culture, so a change of the device's language or
+            // region does not break it.
+            return Convert.ToDateTime(timeStr, CultureInfo.InvariantCulture);
         }
         set
         {
-            PlayerPrefs.SetString(NEXT_AD_GIFT_TIME, value.ToString());
+            PlayerPrefs.SetString(NEXT_AD_GIFT_TIME, value.ToString(CultureInfo.InvariantCulture));
         }
     }
 

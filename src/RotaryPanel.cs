@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -72,10 +73,10 @@ public class RotaryPanel : MonoBehaviour {
             if (nextTimeStr == string.Empty) {
                 return DateTime.MinValue;
             }
-            return Convert.ToDateTime (nextTimeStr);
+            return Convert.ToDateTime (nextTimeStr, CultureInfo.InvariantCulture);
         }
         set {
-            PlayerPrefs.SetString (NEXT_AD_ROTARY_TIME, value.ToString ());
+            PlayerPrefs.SetString (NEXT_AD_ROTARY_TIME, value.ToString (CultureInfo.InvariantCulture));
         }
     }
 

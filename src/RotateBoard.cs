@@ -51,7 +51,7 @@ public class RotateBoard : MonoBehaviour
             // before comparing: -20 becomes 340.
             float targetAngle = angleZ >= 0 ? angleZ : 360 + angleZ;
 
-            if (Mathf.Abs(GetCurZRotate() - targetAngle) > 0.3f)
+            if (Mathf.Abs(Mathf.DeltaAngle(GetCurZRotate(), targetAngle)) > 0.3f)
             {
                 Quaternion currentQuaternion = transform.rotation;
                 // Each frame covers the fraction deltaTime * rotateSpeed of the remaining gap

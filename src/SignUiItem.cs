@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using UnityEngine.UI;
 
 /// <summary>
@@ -53,13 +54,12 @@ public class SignUiItem : MonoBehaviour
         string firstDay = PlayerPrefs.GetString(FIRST_DAY_TIME, string.Empty);
         if (firstDay != string.Empty)
         {
-            // The date is parsed with the current culture, the same one ToString used when saving
-            // it.
-            return Convert.ToDateTime(firstDay);
+            // The date is saved and parsed in the invariant culture, whatever the device's culture.
+            return Convert.ToDateTime(firstDay, CultureInfo.InvariantCulture);
         }
         else
         {
-            PlayerPrefs.SetString(FIRST_DAY_TIME, DateTime.Now.ToString());
+            PlayerPrefs.SetString(FIRST_DAY_TIME, DateTime.Now.ToString(CultureInfo.InvariantCulture));
             return DateTime.Now;
         }
     }
@@ -154,9 +154,9 @@ public class SignUiItem : MonoBehaviour
         {
             switch (curRewardObject.itemType)
             {
-                // Coin rewards give nothing here, but they are still marked as claimed below.
+                // Coins are the player's cash, so they are paid as a cash reward.
                 case 1:
-                    break;
+                    goto case 3;
                 case 2:
                     UserDataManager.Instance.ChangeExchangeNote(curSgnRewardData.rewardNum);
                     break;

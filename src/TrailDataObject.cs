@@ -28,7 +28,7 @@ public class TrailDataObject : ScriptableObject
 
     public int GetCurSelectTrailId()
     {
-        // Defaults to 0, so GetCurSelectTrail returns null unless some trail has id 0.
+        // Defaults to trail 0, the trail that GetTrailDataList always marks unlocked.
         return PlayerPrefs.GetInt(CUR_SELECTED_TRAIL, 0);
     }
 
@@ -43,11 +43,10 @@ public class TrailDataObject : ScriptableObject
         PlayerPrefs.SetInt(CUR_SELECTED_TRAIL, id);
     }
 
-    /// <summary>
-    /// Unlike the skin list, fetching unlocks nothing, so every trail starts locked.
-    /// </summary>
     public List<TrailData> GetTrailDataList()
     {
+        // Fetching the list always unlocks trail 0, so the default trail never appears locked.
+        SetTrailUnlockSta(0, true);
         trailList.Sort((TrailData x, TrailData y) =>
         {
             return x.sortIndex - y.sortIndex;

@@ -119,7 +119,7 @@ public class TranslateBoard : MonoBehaviour
                 // Same mapping as for eulerAngles.z: -15 becomes 345.
                 float targetAngle = rotateAngle  >=0 ?  rotateAngle : 360 + rotateAngle;
 
-                if (Mathf.Abs(GetCurZRotate() - targetAngle) > 0.3f)
+                if (Mathf.Abs(Mathf.DeltaAngle(GetCurZRotate(), targetAngle)) > 0.3f)
                 {
                     Quaternion currentQuaternion = transform.rotation;
                     transform.rotation = Quaternion.Lerp(currentQuaternion, targetQuaternion, Time.deltaTime * rotateSpeed);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,16 +26,16 @@ public class UIManager : MonoBehaviour
 
 	public DateTime GetFirstLoginDayTime()
 	{
-		// Written with DateTime.ToString() and read with Convert.ToDateTime, both in the current
-		// culture, so the stored text must stay parseable under that culture.
+		// Written with DateTime.ToString() and read with Convert.ToDateTime, both in the invariant
+		// culture, so the stored text stays parseable when the device's culture changes.
 		string timeStr = PlayerPrefs.GetString(UIManager.FIRST_DAY_LOGIN_TIME, string.Empty);
 		if (timeStr != string.Empty)
 		{
-			return Convert.ToDateTime(timeStr);
+			return Convert.ToDateTime(timeStr, CultureInfo.InvariantCulture);
 		}
 		else
 		{
-			PlayerPrefs.SetString(UIManager.FIRST_DAY_LOGIN_TIME, DateTime.Now.ToString());
+			PlayerPrefs.SetString(UIManager.FIRST_DAY_LOGIN_TIME, DateTime.Now.ToString(CultureInfo.InvariantCulture));
 			return DateTime.Now;
 		}
 	}

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Wallet, vouchers, user name and settings, all stored in PlayerPrefs.
 /// </summary>
-public class UserDataManager : MonoBehaviour
+public class UserDataManager
 {
     private const string EXCHANGE_NOTE = "EXCHANGE_NOTE";
     private const string DOLLAR_KEY = "DOLLAR_KEY";

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -15,8 +16,10 @@ public static class Game
 {
     public static StringWriter Out;
 
-    public static void Launch(bool keepPrefs = false)
+    /// <summary>Launches with the device's culture set to the given name (invariant by default).</summary>
+    public static void Launch(bool keepPrefs = false, string culture = "")
     {
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
         foreach (Type type in typeof(UIManager).Assembly.GetTypes())
         {
             foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Polymer;
 using UnityEngine;
 using Xunit;
@@ -36,10 +37,11 @@ public class MenuTests
         Click(Item(2, "SkinShop"));
         Assert.True(Item(2, "SkinShop").transform.Find("clickButton/selectText").gameObject.activeSelf);
         Game.Run("click effectButton", "click skinButton", "click effectButton");
-        Assert.Equal(3, Item(0, "TrailShop").transform.parent.childCount);
-        Click(Item(1, "TrailShop"));
-        Assert.True(((TrailDataObject)ScriptObjectManager.Instance.GetScriptObjectByName("TrailDataObject")).IsTrailUnlocked(2));
+        Assert.Equal(4, Item(0, "TrailShop").transform.parent.childCount);
+        Assert.True(Item(0, "TrailShop").transform.Find("selectIcon").gameObject.activeSelf);
         Click(Item(2, "TrailShop"));
+        Assert.True(((TrailDataObject)ScriptObjectManager.Instance.GetScriptObjectByName("TrailDataObject")).IsTrailUnlocked(2));
+        Click(Item(3, "TrailShop"));
         Assert.Equal(UIType.UI_SIGN_PANEL, Game.Top);
         Game.Run("click signPanel/Bg/closeButton", "click shopButton");
         Click(Item(4, "SkinShop"));
@@ -95,6 +97,7 @@ public class MenuTests
     public void GiftPackagePaysOnceThenLocksForTwoHours()
     {
         Game.LaunchAtMenu();
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         string output = Game.Run("click giftPackageButton", "click adButton", "wait 0.1");
         Assert.Contains("GetVirtualMonney(100, ", output);
         Assert.Equal(100, UserDataManager.Instance.Dollar);
@@ -102,6 +105,10 @@ public class MenuTests
         Assert.StartsWith("01:59:", Game.TextOf("giftPackageButton/Text"));
         Assert.Contains("Image still", Game.Run("show giftPackageButton/Image"));
         Assert.DoesNotContain("ad:", Game.Run("click adButton"));
+        // The lock holds after the device's region changed.
+        Game.Launch(keepPrefs: true, culture: "de-DE");
+        Game.Run("click giftPackageButton");
+        Assert.StartsWith("01:59:", Game.TextOf("adButton/timingText"));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -36,7 +37,7 @@ public class StartTests
     [Fact]
     public void CheckInPaysDayOneOnceAndKeepsLaterDaysLocked()
     {
-        Game.Launch();
+        Game.Launch(culture: "en-US");
         Assert.Equal(UIType.UI_SIGN_PANEL, Game.Top);
         Assert.Equal("1 Day", Game.TextOf("rewardItem1/Text"));
         Assert.False(Game.Shown("rewardItem2/getButton"));
@@ -49,9 +50,12 @@ public class StartTests
         // Once a launch: back at the menu the panel does not open again.
         Game.Run("click signPanel/Bg/closeButton", "type InputField Ann", "click okButton", "click playButton", "send LevelManager FailedThisLevel", "wait 2.1", "click GameOverPanel/homeButton");
         Assert.Equal(UIType.UI_MAIN, Game.Top);
-        Game.Launch(keepPrefs: true);
+        // The device's region changed since the first day was saved.
+        Game.Launch(keepPrefs: true, culture: "en-GB");
         Assert.Equal(UIType.UI_SIGN_PANEL, Game.Top);
-        PlayerPrefs.SetString("FIRST_DAY_LOGIN_TIME", DateTime.Now.AddDays(-9).ToString());
+        Assert.True(Game.Shown("rewardItem1/haveAcceptIcon"));
+        Assert.False(Game.Shown("rewardItem2/getButton"));
+        PlayerPrefs.SetString("FIRST_DAY_LOGIN_TIME", DateTime.Now.AddDays(-9).ToString(CultureInfo.InvariantCulture));
         Game.Launch(keepPrefs: true);
         Assert.Equal(UIType.UI_MAIN, Game.Top);
     }
@@ -63,7 +67,7 @@ public class StartTests
         PlayerPrefs.SetString("FIRST_DAY_TIME", DateTime.Now.AddDays(-6).ToString());
         Game.Run("click signPanel/Bg/closeButton", "click signButton");
         string output = Game.Run("click rewardItem2/getButton", "click rewardItem3/getButton", "click rewardItem4/getButton", "click rewardItem5/getButton");
-        Assert.Equal(50, UserDataManager.Instance.Dollar);
+        Assert.Equal(80, UserDataManager.Instance.Dollar);
         Assert.Contains("GetVirtualMonney(50, ", output);
         Assert.True(Game.Shown("rewardItem3/haveAcceptIcon"));
         var skins = (SkinDataObject)ScriptObjectManager.Instance.GetScriptObjectByName("SkinDataObject");
