@@ -52,8 +52,7 @@ public class AchievementManager : MonoBehaviour
     {
         get {
             // Stored as 0 or 1. A missing key reads as false.
-            bool isRotary = PlayerPrefs.GetInt(LOCAL_HAVE_USE_ROTARY, 0) == 1;
-            return isRotary;
+            return PlayerPrefs.GetInt(LOCAL_HAVE_USE_ROTARY, 0) == 1;
         }
         set {
             int num = value ? 1 : 0;
@@ -64,8 +63,7 @@ public class AchievementManager : MonoBehaviour
     public int TotalGetCashNum
     {
         get {
-            int totalNum =  PlayerPrefs.GetInt(LOCAL_TOTAL_GET_CASH_NUM, 0);
-            return totalNum;
+            return PlayerPrefs.GetInt(LOCAL_TOTAL_GET_CASH_NUM, 0);
         }
         set {
             PlayerPrefs.SetInt(LOCAL_TOTAL_GET_CASH_NUM, value);
@@ -75,8 +73,7 @@ public class AchievementManager : MonoBehaviour
     public int StartAgainTime
     {
         get {
-            int times = PlayerPrefs.GetInt(LOCAL_START_AGAIN_TIME, 0);
-            return times;
+            return PlayerPrefs.GetInt(LOCAL_START_AGAIN_TIME, 0);
         }
         set {
             PlayerPrefs.SetInt(LOCAL_START_AGAIN_TIME, value);
@@ -86,8 +83,7 @@ public class AchievementManager : MonoBehaviour
     public int TotalRotaryTime
     {
         get {
-            int times = PlayerPrefs.GetInt(LOCAL_ROTARY_TIME, 0);
-            return times;
+            return PlayerPrefs.GetInt(LOCAL_ROTARY_TIME, 0);
         }
         set {
             PlayerPrefs.SetInt(LOCAL_ROTARY_TIME, value);

@@ -69,7 +69,7 @@ public class AdsManager : MonoBehaviour
         PolyBaseApi.setIntersitialLoadCallback("interstitial", actionForIntsLoadSuccess, actionForIntsLoadFail);
         PolyBaseApi.setRewardVideoLoadCallback(actionForRewardLoadSuccess, actionForRewardLoadFail);
 
-        string msg = PolyBaseApi.initPolyAdSDK(0);
+        PolyBaseApi.initPolyAdSDK(0);
     }
 
     private void actionForSdkRewardDidOpen(string placeId, string msg)

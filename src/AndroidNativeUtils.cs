@@ -10,8 +10,7 @@ public class AndroidNativeUtils : MonoBehaviour
 	private void Awake()
 	{
 		// The first instance to wake keeps Instance; later ones do not replace it.
-		bool flag = AndroidNativeUtils.Instance == null;
-		if (flag)
+		if (AndroidNativeUtils.Instance == null)
 		{
 			AndroidNativeUtils.Instance = this;
 		}
@@ -26,19 +25,16 @@ public class AndroidNativeUtils : MonoBehaviour
 	{
 		get
 		{
-			AndroidJavaClass result;
 			try
 			{
 				// Any exception while creating the Java class, such as when not running on
 				// Android, makes this return null.
-				AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-				result = androidJavaClass;
+				return new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			}
 			catch (Exception)
 			{
-				result = null;
+				return null;
             }
-            return result;
         }
     }
 
@@ -46,19 +42,16 @@ public class AndroidNativeUtils : MonoBehaviour
 	{
 		get
 		{
-			AndroidJavaObject result;
             try
             {
                 // When MainActivity is null, the call throws NullReferenceException, which is
                 // caught here, so the result is null.
-                AndroidJavaObject androidJavaObject = this.MainActivity.GetStatic<AndroidJavaObject>("currentActivity");
-				result = androidJavaObject;
+                return this.MainActivity.GetStatic<AndroidJavaObject>("currentActivity");
 			}
             catch (Exception)
             {
-				result = null;
+				return null;
             }
-            return result;
         }
     }
 

@@ -46,7 +46,6 @@ public class AtlasManager
         }
         // An unknown sprite name yields null. GetSprite creates a new Sprite on each call, so
         // callers should keep the result rather than fetch it every frame.
-        Sprite ss = tempAtlas.GetSprite(spriteName);//通过SpriteAtlas替身进行精灵的获取
-        return ss;
+        return tempAtlas.GetSprite(spriteName);//通过SpriteAtlas替身进行精灵的获取
     }
 }

@@ -28,8 +28,7 @@ public class LevelManager : MonoBehaviour
         get
         {
             // Defaults to 1, so a first run loads LeveEnviron1.
-            int level = PlayerPrefs.GetInt(CUR_LEVEL, 1);
-            return level;
+            return PlayerPrefs.GetInt(CUR_LEVEL, 1);
         }
         set
         {

@@ -107,8 +107,7 @@ public class RotateBoard : MonoBehaviour
 
     public float GetCurZRotate()
     {
-        float curAngle = transform.eulerAngles.z;
-        return curAngle;
+        return transform.eulerAngles.z;
     }
 
 }

@@ -169,8 +169,7 @@ public class TranslateBoard : MonoBehaviour
 
     public float GetCurZRotate()
     {
-        float curAngle = transform.eulerAngles.z;
-        return curAngle;
+        return transform.eulerAngles.z;
     }
 
     public Vector3 GetNormal()

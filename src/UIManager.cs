@@ -66,11 +66,9 @@ public class UIManager : MonoBehaviour
 	{
 		// Check is false when this type is already on the stack. Then nothing is created and null
 		// is returned.
-		bool flag = !this.Check(_type);
-		UIClass result;
-		if (flag)
+		if (!this.Check(_type))
 		{
-			result = null;
+			return null;
         }
         else
         {
@@ -186,30 +184,25 @@ public class UIManager : MonoBehaviour
 				    UIManager.m_stack.Push(uiclass);
 				    break;
 			}
-			result = uiclass;
+			return uiclass;
 		}
-		return result;
 	}
 
 	private bool Check(UIType type)
 	{
-		bool result;
 		if (UIManager.m_stack.Count > 0)
 		{
 			// Scans the whole stack, not just the top, so a type buried under other panels still
 			// blocks reopening.
 			foreach (UIClass uiclass in UIManager.m_stack)
 			{
-				bool flag = uiclass.type == type;
-				if (flag)
+				if (uiclass.type == type)
 				{
-					result = false;
-					return result;
+					return false;
 				}
 			}
         }
-		result = true;
-		return result;
+		return true;
 	}
 
 	/// <summary>
@@ -218,8 +211,7 @@ public class UIManager : MonoBehaviour
 	/// </summary>
 	public void PopUi()
 	{
-		bool flag = UIManager.m_stack.Count > 0;
-		if (flag)
+		if (UIManager.m_stack.Count > 0)
 		{
 			UIClass uiclass = UIManager.m_stack.Pop();
 			// Destroy takes effect at the end of the frame, but the entry is already off the
@@ -230,11 +222,9 @@ public class UIManager : MonoBehaviour
 
 	public void PopAll()
 	{
-		bool flag = UIManager.m_stack.Count > 0;
-		while (flag)
+		while (UIManager.m_stack.Count > 0)
 		{
 			this.PopUi();
-			flag = (UIManager.m_stack.Count > 0);
 		}
 	}
 
@@ -243,18 +233,14 @@ public class UIManager : MonoBehaviour
 	/// </summary>
 	public UIClass PeekUi()
 	{
-		bool flag = UIManager.m_stack.Count > 0;
-		UIClass result;
-		if (flag)
+		if (UIManager.m_stack.Count > 0)
 		{
-			UIClass uiclass = UIManager.m_stack.Peek();
-			result = uiclass;
+			return UIManager.m_stack.Peek();
 		}
 		else
 		{
-			result = null;
+			return null;
         }
-        return result;
     }
 	/// <summary>
 	/// Static, so entries persist across scene loads. An entry leaves only through PopUi or PopAll,
