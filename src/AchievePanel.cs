@@ -115,24 +115,24 @@ public class AchievePanel : MonoBehaviour
 
         ObjectDatas data = allTypeObject.GetObjectDataById(achieveData.rewardId);
 
-        getRewardIcon.gameObject.SetActive(data.itemType == 2 || data.itemType == 3);
+        getRewardIcon.gameObject.SetActive(data.itemType == AllTypeObject.EXCHANGE_RATE_TYPE || data.itemType == AllTypeObject.CASH_TYPE);
 
-        getRewardSkinIcon.gameObject.SetActive(data.itemType == 5);
-        getRewardTrailIcon.gameObject.SetActive(data.itemType == 4);
+        getRewardSkinIcon.gameObject.SetActive(data.itemType == AllTypeObject.SKIN_TYPE);
+        getRewardTrailIcon.gameObject.SetActive(data.itemType == AllTypeObject.TRAIL_TYPE);
 
         switch (data.itemType)
         {
-            case 2:
+            case AllTypeObject.EXCHANGE_RATE_TYPE:
                 getRewardIcon.sprite = AtlasManager.Instance.GetSpriteByName("UICommon", "exchangeRate");
                 break;
-            case 3:
+            case AllTypeObject.CASH_TYPE:
                 getRewardIcon.sprite = AtlasManager.Instance.GetSpriteByName("UICommon", "rotaryCash");
                 break;
-            case 4:
+            case AllTypeObject.TRAIL_TYPE:
                 TrailData trailData = trailDataObject.GetTrailDataById(data.itemId);
                 getRewardTrailIcon.sprite = AtlasManager.Instance.GetSpriteByName(trailData.atlasName, trailData.spriteName);
                 break;
-            case 5:
+            case AllTypeObject.SKIN_TYPE:
                 SkinData skinData = skinDataObject.GetSkinDataById(data.itemId);
                 getRewardSkinIcon.sprite = AtlasManager.Instance.GetSpriteByName(skinData.atlasName, skinData.spriteName);
                 break;

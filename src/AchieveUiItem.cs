@@ -84,10 +84,10 @@ public class AchieveUiItem : MonoBehaviour
         achieveDesc.text = LanguageManager.Instance.GetLanguageByKey("achieve_desc" + curAchieveData.id);
         // A big reward hides the type icons and shows the mystery icon and text instead of a
         // count.
-        exchangeRateIcon.SetActive(data.itemType == 2 && !curAchieveData.isBigReward);
-        skinIcon.SetActive(data.itemType == 5 && !curAchieveData.isBigReward);
-        trailIcon.SetActive(data.itemType == 4 && !curAchieveData.isBigReward);
-        cashIcon.SetActive(data.itemType == 3 && !curAchieveData.isBigReward);
+        exchangeRateIcon.SetActive(data.itemType == AllTypeObject.EXCHANGE_RATE_TYPE && !curAchieveData.isBigReward);
+        skinIcon.SetActive(data.itemType == AllTypeObject.SKIN_TYPE && !curAchieveData.isBigReward);
+        trailIcon.SetActive(data.itemType == AllTypeObject.TRAIL_TYPE && !curAchieveData.isBigReward);
+        cashIcon.SetActive(data.itemType == AllTypeObject.CASH_TYPE && !curAchieveData.isBigReward);
         weizhiRewardIcon.SetActive(curAchieveData.isBigReward);
         // Text is shown for counts above one, or for a big reward, where it carries the mystery
         // text.
@@ -103,7 +103,7 @@ public class AchieveUiItem : MonoBehaviour
             rewardNumText.text = "+" + curAchieveData.rewardNum;
         }
         //大奖操作能带转盘的都是指向转盘，最后几个不能转盘的都是已领取
-        if ((isFinish && !isReceive)||(curAchieveData.achieveType == 2 && !isReceive))
+        if ((isFinish && !isReceive)||(curAchieveData.achieveType == AchievementManager.FIRST_ROTARY_UNLOCK && !isReceive))
         {
             // The button shows for a finished, unclaimed achievement, and also for an unclaimed
             // type 2 achievement that is not finished.
@@ -137,11 +137,11 @@ public class AchieveUiItem : MonoBehaviour
         // keep the prefab's sprite.
         switch (data.itemType)
         {
-            case 4:
+            case AllTypeObject.TRAIL_TYPE:
                 TrailData trailData = trailDataObject.GetTrailDataById(data.itemId);
                 trailIcon.GetComponent<Image>().sprite = AtlasManager.Instance.GetSpriteByName(trailData.atlasName, trailData.spriteName);
                 break;
-            case 5:
+            case AllTypeObject.SKIN_TYPE:
                 SkinData skinData = skinDataObject.GetSkinDataById(data.itemId);
                 skinIcon.GetComponent<Image>().sprite = AtlasManager.Instance.GetSpriteByName(skinData.atlasName, skinData.spriteName);
                 break;
@@ -149,21 +149,21 @@ public class AchieveUiItem : MonoBehaviour
 
         switch (curAchieveData.achieveType)
         {
-            case 1:
+            case AchievementManager.LEVEL_UNLOCK:
                 achieveIcon.sprite = AtlasManager.Instance.GetSpriteByName("UICommon", "achieveLevel");
                 break;
-            case 2:
-            case 7:
+            case AchievementManager.FIRST_ROTARY_UNLOCK:
+            case AchievementManager.ROTARY_TIMES:
                 achieveIcon.sprite = AtlasManager.Instance.GetSpriteByName("UICommon", "achieveRotary");
                 break;
-            case 3:
+            case AchievementManager.TOTAL_GET_CASH_UNLOCK:
                 achieveIcon.sprite = AtlasManager.Instance.GetSpriteByName("UICommon", "achieveCash");
                 break;
-            case 4:
-            case 5:
+            case AchievementManager.SKIN_NUM_UNLOCK:
+            case AchievementManager.HAVE_ALL_SKIN_EFFECT_UNLOCK:
                 achieveIcon.sprite = AtlasManager.Instance.GetSpriteByName("UICommon", "achiveBall");
                 break;
-            case 6:
+            case AchievementManager.START_AGAIN_TIME:
                 achieveIcon.sprite = AtlasManager.Instance.GetSpriteByName("UICommon", "achieveStartAgain");
                 break;
         }
@@ -181,24 +181,24 @@ public class AchieveUiItem : MonoBehaviour
         string result = string.Empty;
         switch (curAchieveData.achieveType)
         {
-            case 1:
+            case AchievementManager.LEVEL_UNLOCK:
                 result = AchievementManager.Instance.CurFinishLevelNum + "/" + curAchieveData.needNum;
                 break;
-            case 2://没有进度的显示
+            case AchievementManager.FIRST_ROTARY_UNLOCK://没有进度的显示
                 break;
-            case 7:
+            case AchievementManager.ROTARY_TIMES:
                 result = AchievementManager.Instance.TotalRotaryTime + "/" + curAchieveData.needNum;
                 break;
-            case 3:
+            case AchievementManager.TOTAL_GET_CASH_UNLOCK:
                 result = AchievementManager.Instance.TotalGetCashNum + "/" + curAchieveData.needNum;
                 break;
-            case 4:
+            case AchievementManager.SKIN_NUM_UNLOCK:
                 result = skinDataObject.GetUnlockSkinNum() + "/" + curAchieveData.needNum;
                 break;
-            case 5:
+            case AchievementManager.HAVE_ALL_SKIN_EFFECT_UNLOCK:
                 result = LanguageManager.Instance.GetLanguageByKey("not_finish");
                 break;
-            case 6:
+            case AchievementManager.START_AGAIN_TIME:
                 result = AchievementManager.Instance.StartAgainTime + "/" + curAchieveData.needNum;
                 break;
         }
@@ -220,18 +220,18 @@ public class AchieveUiItem : MonoBehaviour
 
         switch (data.itemType)
         {
-            case 2:
+            case AllTypeObject.EXCHANGE_RATE_TYPE:
                 UserDataManager.Instance.ChangeExchangeNote(curAchieveData.rewardNum);
                 break;
-            case 3:
+            case AllTypeObject.CASH_TYPE:
                 UserDataManager.Instance.ChangeDollar(curAchieveData.rewardNum);
                 // Only cash is reported as virtual money. The origin label is sent as it stands.
                 TalkingDataTools.Instance.TkGetVirtualMonney(curAchieveData.rewardNum, "成就领取");
                 break;
-            case 4:
+            case AllTypeObject.TRAIL_TYPE:
                 trailDataObject.SetTrailUnlockSta(data.itemId, true);
                 break;
-            case 5:
+            case AllTypeObject.SKIN_TYPE:
                 skinDataObject.SetSkinUnlockSta(data.itemId, true);
                 break;
             default:

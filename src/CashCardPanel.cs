@@ -149,7 +149,7 @@ public class CashCardPanel : MonoBehaviour {
             cashCardUiItem.InitUi(data,this);
             switch (data.cardType)
             {
-                case 1:
+                case CashCardObject.GOOGLE_TYPE:
                     // An empty list means this is the first card of its type, so it carries the
                     // heading.
                     if (googleCardList.Count == 0)
@@ -158,21 +158,21 @@ public class CashCardPanel : MonoBehaviour {
                     }
                     googleCardList.Add(cashCardUiItem);
                     break;
-                case 2:
+                case CashCardObject.AMAZON_TYPE:
                     if (amazonCardList.Count == 0)
                     {
                         cashCardUiItem.ShowTypeText();
                     }
                     amazonCardList.Add(cashCardUiItem);
                     break;
-                case 3:
+                case CashCardObject.STEAM_TYPE:
                     if (steamCardList.Count == 0)
                     {
                         cashCardUiItem.ShowTypeText();
                     }
                     steamCardList.Add(cashCardUiItem);
                     break;
-                case 4:
+                case CashCardObject.PAYPAL_TYPE:
                     if (payPalCardList.Count == 0)
                     {
                         cashCardUiItem.ShowTypeText();

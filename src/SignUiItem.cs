@@ -97,11 +97,11 @@ public class SignUiItem : MonoBehaviour
         curRewardObject = allObjectData.GetObjectDataById(curSgnRewardData.rewardId);
         // Item types are 1 coin, 2 exchange note, 3 dollar, 4 trail, 5 skin. Only the matching
         // icon is shown.
-        trailIcon.gameObject.SetActive(curRewardObject.itemType == 4);
-        coinIcon.gameObject.SetActive(curRewardObject.itemType == 1);
-        exchangeRateIcon.SetActive(curRewardObject.itemType == 2);
-        dollarIcon.gameObject.SetActive(curRewardObject.itemType == 3);
-        skinIcon.gameObject.SetActive(curRewardObject.itemType == 5);
+        trailIcon.gameObject.SetActive(curRewardObject.itemType == AllTypeObject.TRAIL_TYPE);
+        coinIcon.gameObject.SetActive(curRewardObject.itemType == AllTypeObject.COIN_TYPE);
+        exchangeRateIcon.SetActive(curRewardObject.itemType == AllTypeObject.EXCHANGE_RATE_TYPE);
+        dollarIcon.gameObject.SetActive(curRewardObject.itemType == AllTypeObject.CASH_TYPE);
+        skinIcon.gameObject.SetActive(curRewardObject.itemType == AllTypeObject.SKIN_TYPE);
         haveAcceptIcon.SetActive(IsHaveAccept);
         // An amount of 1 or less shows no number.
         rewardNum.text = curSgnRewardData.rewardNum > 1 ? "+" + curSgnRewardData.rewardNum.ToString() : string.Empty;
@@ -111,11 +111,11 @@ public class SignUiItem : MonoBehaviour
 
         switch (curRewardObject.itemType)
         {
-            case 4:
+            case AllTypeObject.TRAIL_TYPE:
                 TrailData trailData = trailObjectData.GetTrailDataById(curRewardObject.itemId);
                 trailIcon.sprite = AtlasManager.Instance.GetSpriteByName(trailData.atlasName, trailData.spriteName);
                 break;
-            case 5:
+            case AllTypeObject.SKIN_TYPE:
                 SkinData skinData = skinObjectData.GetSkinDataById(curRewardObject.itemId);
                 skinIcon.sprite = AtlasManager.Instance.GetSpriteByName(skinData.atlasName, skinData.spriteName);
                 break;
@@ -155,19 +155,19 @@ public class SignUiItem : MonoBehaviour
             switch (curRewardObject.itemType)
             {
                 // Coins are the player's cash, so they are paid as a cash reward.
-                case 1:
-                    goto case 3;
-                case 2:
+                case AllTypeObject.COIN_TYPE:
+                    goto case AllTypeObject.CASH_TYPE;
+                case AllTypeObject.EXCHANGE_RATE_TYPE:
                     UserDataManager.Instance.ChangeExchangeNote(curSgnRewardData.rewardNum);
                     break;
-                case 3:
+                case AllTypeObject.CASH_TYPE:
                     UserDataManager.Instance.ChangeDollar(curSgnRewardData.rewardNum);
                     TalkingDataTools.Instance.TkGetVirtualMonney(curSgnRewardData.rewardNum, "签到奖励");
                     break;
-                case 5:
+                case AllTypeObject.SKIN_TYPE:
                     skinObjectData.SetSkinUnlockSta(curRewardObject.itemId, true);
                     break;
-                case 4:
+                case AllTypeObject.TRAIL_TYPE:
                     trailObjectData.SetTrailUnlockSta(curRewardObject.itemId, true);
                     break;
                 default:
