@@ -107,51 +107,51 @@ public class LanguageManager : MonoBehaviour
     {
         LanguageData languageData = GetLanguageDataByKey(_key);
 
-        string key;
+        string text;
         if (languageData == null)
         {
             // An unknown key returns a fixed placeholder string instead of null, so the gap stays
             // visible in the UI.
-            key = "不存在的多语言key";
+            text = "不存在的多语言key";
         }
         else
         {
             switch (curLanugageType)
             {
                 case LanguageType.ENGLISH:
-                    key = languageData.English;
+                    text = languageData.English;
                     break;
                 case LanguageType.TRADITIONCN:
-                    key = languageData.TraiditionCn;
+                    text = languageData.TraiditionCn;
                     break;
                 case LanguageType.JAPAN:
-                    key = languageData.Japan;
+                    text = languageData.Japan;
                     break;
                 case LanguageType.KOREA:
-                    key = languageData.Korea;
+                    text = languageData.Korea;
                     break;
                 case LanguageType.THAI:
-                    key = languageData.Thai;
+                    text = languageData.Thai;
                     break;
                 case LanguageType.VIETNAMESE:
-                    key = languageData.Vietnamese;
+                    text = languageData.Vietnamese;
                     break;
                 case LanguageType.FRENCH:
-                    key = languageData.French;
+                    text = languageData.French;
                     break;
                 case LanguageType.PORTUGUESE:
-                    key = languageData.Portuguese;
+                    text = languageData.Portuguese;
                     break;
                 // A language type without a case here gets a different fixed placeholder string.
                 default:
-                    key = "不存在的语言类型";
+                    text = "不存在的语言类型";
                     break;
             }
         }
 
         // The two-character marker "<n" becomes a line break: "Day<n1" turns into "Day\n1". A null
         // text field for the current language throws here.
-        return key.Replace("<n","\n");
+        return text.Replace("<n","\n");
     }
 
 

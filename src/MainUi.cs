@@ -239,12 +239,11 @@ public class MainUi : MonoBehaviour {
     /// </summary>
     public void RefreshInputNameShow()
     {
-        // Despite its name, haveName is true when no name is stored. In that case the entry panel
-        // shows and the particle effect is hidden.
-        bool haveName = string.IsNullOrEmpty(UserDataManager.Instance.UserName);
-        effect.SetActive(!haveName);
+        // With no name stored, the entry panel shows and the particle effect is hidden.
+        bool haveNoName = string.IsNullOrEmpty(UserDataManager.Instance.UserName);
+        effect.SetActive(!haveNoName);
 
-        inputNameImage.SetActive(haveName);
+        inputNameImage.SetActive(haveNoName);
     }
 
     public void OnClickOkButton(GameObject obj)

@@ -117,13 +117,13 @@ public class SettingPanel : MonoBehaviour {
 		}
 		LanguageManager.Instance.SetCurLanguage(type);
 
-		Image nowlastLanguageImage=obj.GetComponent<Image>();
+		Image newLanguageImage=obj.GetComponent<Image>();
 
-		nowlastLanguageImage.sprite=AtlasManager.Instance.GetSpriteByName("UICommon","yellowButton");
+		newLanguageImage.sprite=AtlasManager.Instance.GetSpriteByName("UICommon","yellowButton");
 		// Relies on InitLanguageClick having found the button for the current language; without it
 		// lastLanguageImage is null here.
 		lastLanguageImage.sprite=AtlasManager.Instance.GetSpriteByName("UICommon","greenButton");
-		lastLanguageImage=nowlastLanguageImage;
+		lastLanguageImage=newLanguageImage;
 		RefreshLanguageText();
 		// Repaints this panel's texts first, then tells the main screen to repaint its own.
 		EventDispatcher.Instance.InvokeEvent(EventNameList.EV_REFRESH_MAIN_LANUGAGE_TEXT);
@@ -137,9 +137,9 @@ public class SettingPanel : MonoBehaviour {
 			LanguageType type = (LanguageType) System.Enum.Parse (typeof (LanguageType),btn.name);
 			if(type==LanguageManager.Instance.curLanugageType)
 			{
-				Image curLastLanguageImage=btn.GetComponent<Image>();
-				curLastLanguageImage.sprite=AtlasManager.Instance.GetSpriteByName("UICommon","yellowButton");
-				lastLanguageImage=curLastLanguageImage;
+				Image curLanguageImage=btn.GetComponent<Image>();
+				curLanguageImage.sprite=AtlasManager.Instance.GetSpriteByName("UICommon","yellowButton");
+				lastLanguageImage=curLanguageImage;
 
 			}
 		}

@@ -85,9 +85,9 @@ public class ShopPanel : MonoBehaviour
     {
         for (int i = 0; i < skinDataList.Count; i++)
         {
-            GameObject skinPrefb = Util.GetObjectByPath("Prefabs/skinShopItem");
-            GameObject skinItemProb = Instantiate(skinPrefb, skinRoot);
-            skinItemProb.GetComponent<SkinShopItem>().InitUi(skinDataList[i], this);
+            GameObject skinPrefab = Util.GetObjectByPath("Prefabs/skinShopItem");
+            GameObject skinItemObj = Instantiate(skinPrefab, skinRoot);
+            skinItemObj.GetComponent<SkinShopItem>().InitUi(skinDataList[i], this);
         }
     }
 
@@ -96,9 +96,9 @@ public class ShopPanel : MonoBehaviour
         for (int i = 0; i < trailDataList.Count; i++)
         {
             // Loads the prefab again on every pass, once per trail.
-            GameObject skinPrefb = Util.GetObjectByPath("Prefabs/trailShopItem");
-            GameObject skinItemProb = Instantiate(skinPrefb, trailRoot);
-            skinItemProb.GetComponent<TrailShopItem>().InitUi(trailDataList[i], this);
+            GameObject trailPrefab = Util.GetObjectByPath("Prefabs/trailShopItem");
+            GameObject trailItemObj = Instantiate(trailPrefab, trailRoot);
+            trailItemObj.GetComponent<TrailShopItem>().InitUi(trailDataList[i], this);
         }
     }
 

@@ -22,7 +22,7 @@ public class SignUiItem : MonoBehaviour
     private Image dollarIcon;
     private Image skinIcon;
     private Text rewardNum;
-    private GameObject GetButton;
+    private GameObject getButton;
     private Text getText;
     private GameObject haveAcceptIcon;
 
@@ -80,9 +80,9 @@ public class SignUiItem : MonoBehaviour
         dollarIcon = transform.Find("cashIcon").GetComponent<Image>();
         skinIcon = transform.Find("skinIcon").GetComponent<Image>();
         rewardNum = transform.Find("rewardNum").GetComponent<Text>();
-        GetButton = transform.Find("getButton").gameObject;
-        UIEventListener.Get(GetButton).onClick = OnClickGetButton;
-        getText = GetButton.transform.Find("Text").GetComponent<Text>();
+        getButton = transform.Find("getButton").gameObject;
+        UIEventListener.Get(getButton).onClick = OnClickGetButton;
+        getText = getButton.transform.Find("Text").GetComponent<Text>();
         getText.text = LanguageManager.Instance.GetLanguageByKey("get");
         haveAcceptIcon = transform.Find("haveAcceptIcon").gameObject;
         trailObjectData = ScriptObjectManager.Instance.GetScriptObjectByName("TrailDataObject") as TrailDataObject;
@@ -107,7 +107,7 @@ public class SignUiItem : MonoBehaviour
         rewardNum.text = curSgnRewardData.rewardNum > 1 ? "+" + curSgnRewardData.rewardNum.ToString() : string.Empty;
         // Must run after curSgnRewardData is set, because IsCanAccept and IsHaveAccept read its
         // id.
-        GetButton.SetActive(IsCanAccept());
+        getButton.SetActive(IsCanAccept());
 
         switch (curRewardObject.itemType)
         {
@@ -176,7 +176,7 @@ public class SignUiItem : MonoBehaviour
             }
             // Saved right after the payout so the claim sticks once the cell is rebuilt.
             IsHaveAccept = true;
-            GetButton.SetActive(false);
+            getButton.SetActive(false);
             haveAcceptIcon.SetActive(true);
             Util.PlayVoice("get", 1f);
             TalkingDataTools.Instance.TkEvent("TK_GET_SIGN_REWARD", curRewardObject.id.ToString());

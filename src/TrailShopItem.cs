@@ -83,7 +83,7 @@ public class TrailShopItem : MonoBehaviour
             // onClick is replaced, not added to, so each redraw leaves exactly one handler.
             if (getType == 2)
             {
-                UIEventListener.Get(clickButton).onClick = ClickGetSkinByRate;
+                UIEventListener.Get(clickButton).onClick = ClickGetTrailByRate;
             }
             else if (getType == 3)
             {
@@ -91,7 +91,7 @@ public class TrailShopItem : MonoBehaviour
             }
             else if (getType == 4)
             {
-                UIEventListener.Get(clickButton).onClick = ClickSignInGetSkin;
+                UIEventListener.Get(clickButton).onClick = ClickSignInGetTrail;
             }
             else
             {
@@ -133,7 +133,7 @@ public class TrailShopItem : MonoBehaviour
         RefreshUI();
     }
 
-    public void ClickGetSkinByRate(GameObject obj)
+    public void ClickGetTrailByRate(GameObject obj)
     {
         int tempPrice = curTrailData.price;
         // Only charges when the balance covers the full price. Otherwise the click does nothing.
@@ -165,7 +165,7 @@ public class TrailShopItem : MonoBehaviour
         trailDataObject.SetTrailUnlockSta(curTrailData.id, true);
     }
 
-    public void ClickSignInGetSkin(GameObject obj)
+    public void ClickSignInGetTrail(GameObject obj)
     {
         UIManager.Instance.PopUi();
         UIManager.Instance.CreateUI(UIType.UI_SIGN_PANEL);
