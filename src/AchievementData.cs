@@ -11,7 +11,7 @@ public class AchievementData
     public int rewardNum;
     public bool isBigReward;
     /// <summary>
-    /// Ascending sort key used by GetCurAvhieveData.
+    /// Ascending sort key used by GetCurAchieveData.
     /// </summary>
     public int sortIndex;
 }

@@ -102,7 +102,7 @@ public class AchievementManager : MonoBehaviour
     public void Init()
     {
         AchievementObject achieveObj = ScriptObjectManager.Instance.GetScriptObjectByName("AchievementObject") as AchievementObject;
-        curAchieveDataList = achieveObj.GetCurAvhieveData();
+        curAchieveDataList = achieveObj.GetCurAchieveData();
 
         skinDataObject = ScriptObjectManager.Instance.GetScriptObjectByName("SkinDataObject") as SkinDataObject;
         trailDataObject = ScriptObjectManager.Instance.GetScriptObjectByName("TrailDataObject") as TrailDataObject;

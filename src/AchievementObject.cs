@@ -7,7 +7,7 @@ public class AchievementObject : ScriptableObject
 {
     public List<AchievementData> achievementDataList;
 
-    public List<AchievementData> GetCurAvhieveData()
+    public List<AchievementData> GetCurAchieveData()
     {
         // Sorts the asset's own list in place by ascending sortIndex and returns that same list.
         achievementDataList.Sort((AchievementData x, AchievementData y) =>

@@ -59,28 +59,28 @@ public class AndroidNativeUtils : MonoBehaviour
 	/// These call static Java methods through m_AndroidObject, which must be set first. Java-side
 	/// exceptions are not caught here.
 	/// </summary>
-	public bool Call_bool(string MethonName, params object[] args)
+	public bool Call_bool(string methodName, params object[] args)
 	{
-		return this.m_AndroidObject.CallStatic<bool>(MethonName, args);
+		return this.m_AndroidObject.CallStatic<bool>(methodName, args);
 	}
-	public string Call_string(string MethonName, params object[] args)
+	public string Call_string(string methodName, params object[] args)
 	{
-        return this.m_AndroidObject.CallStatic<string>(MethonName, args);
+        return this.m_AndroidObject.CallStatic<string>(methodName, args);
     }
-    public long Call_long(string MethonName, params object[] args)
+    public long Call_long(string methodName, params object[] args)
     {
-        return this.m_AndroidObject.CallStatic<long>(MethonName, args);
+        return this.m_AndroidObject.CallStatic<long>(methodName, args);
     }
-    public int Call_int(string MethonName, params object[] args)
+    public int Call_int(string methodName, params object[] args)
     {
-        return this.m_AndroidObject.CallStatic<int>(MethonName, args);
+        return this.m_AndroidObject.CallStatic<int>(methodName, args);
     }
-    public float Call_float(string MethonName, params object[] args)
+    public float Call_float(string methodName, params object[] args)
     {
-        return this.m_AndroidObject.CallStatic<float>(MethonName, args);
+        return this.m_AndroidObject.CallStatic<float>(methodName, args);
     }
-    public void Call(string MethonName, params object[] args)
+    public void Call(string methodName, params object[] args)
     {
-        this.m_AndroidObject.CallStatic(MethonName, args);
+        this.m_AndroidObject.CallStatic(methodName, args);
     }
 }

@@ -78,7 +78,7 @@ public class LanguageManager : MonoBehaviour
 
 
 
-    public LanguageType curLanugageType
+    public LanguageType curLanguageType
     {
         // Parsed on every read. It defaults to ENGLISH when nothing is saved, and a saved name
         // that is not a LanguageType member makes Enum.Parse throw.
@@ -116,7 +116,7 @@ public class LanguageManager : MonoBehaviour
         }
         else
         {
-            switch (curLanugageType)
+            switch (curLanguageType)
             {
                 case LanguageType.ENGLISH:
                     text = languageData.English;
@@ -174,6 +174,6 @@ public class LanguageManager : MonoBehaviour
 
     public void SetCurLanguage(LanguageType languageType)
     {
-        curLanugageType = languageType;
+        curLanguageType = languageType;
     }
 }

@@ -57,14 +57,14 @@ public class LevelManager : MonoBehaviour
         {
             // Becomes true once the highest finished level reaches levelNum. levelNum must equal
             // the number of LeveEnviron prefabs under Levels.
-            return HaveFinishMosetLevel >= levelNum;
+            return HaveFinishMostLevel >= levelNum;
         }
     }
 
     /// <summary>
     /// 过关的最高关卡
     /// </summary>
-    public int HaveFinishMosetLevel
+    public int HaveFinishMostLevel
     {
         get
         {
@@ -109,7 +109,7 @@ public class LevelManager : MonoBehaviour
     /// <summary>
     /// 是否已经打开过评价panel
     /// </summary>
-    public bool HaveOpenEaluatePanel
+    public bool HaveOpenEvaluatePanel
     {
         get
         {
@@ -194,9 +194,9 @@ public class LevelManager : MonoBehaviour
             // A replayed earlier level sends the player back to the frontier without recording
             // progress. Example: highest finished 3, won level 2, so CurLevel becomes 4 and the
             // highest stays 3.
-            if (CurLevel != HaveFinishMosetLevel + 1)
+            if (CurLevel != HaveFinishMostLevel + 1)
             {
-                CurLevel = HaveFinishMosetLevel + 1;
+                CurLevel = HaveFinishMostLevel + 1;
             }
             else
             {
@@ -205,7 +205,7 @@ public class LevelManager : MonoBehaviour
                 // highest to 10.
                 int nextLevel = CurLevel + 1;
                 CurLevel = nextLevel > levelNum? levelNum : nextLevel;
-                HaveFinishMosetLevel++;
+                HaveFinishMostLevel++;
             }
         }
 
@@ -314,10 +314,10 @@ public class LevelManager : MonoBehaviour
     {
         // Shown at most once, and only from the win path. With PlayTimesOpenEvaluate 5 it opens on
         // the first win where PlayTimes reaches 5.
-        if (!HaveOpenEaluatePanel && PlayTimes >= PlayTimesOpenEvaluate)
+        if (!HaveOpenEvaluatePanel && PlayTimes >= PlayTimesOpenEvaluate)
         {
             UIManager.Instance.CreateUI(UIType.UI_EVALUATE);
-            HaveOpenEaluatePanel = true;
+            HaveOpenEvaluatePanel = true;
         }
     }
 

@@ -33,7 +33,7 @@ public class MainUi : MonoBehaviour {
 
     private GameObject giftPackageButton;
     private Animation giftAnim;
-    private GameObject achievetButton;
+    private GameObject achieveButton;
     private Text giftTimeText;
     private Text playText;
 
@@ -114,8 +114,8 @@ public class MainUi : MonoBehaviour {
         shopButton = buttonsRoot.Find("shopButton").gameObject;
         UIEventListener.Get(shopButton).onClick = OnClickShopButton;
 
-        achievetButton = buttonsRoot.transform.Find("achieveButton").gameObject;
-        UIEventListener.Get(achievetButton).onClick = OnClickAchieve;
+        achieveButton = buttonsRoot.transform.Find("achieveButton").gameObject;
+        UIEventListener.Get(achieveButton).onClick = OnClickAchieve;
 
         rotaryButton = buttonsRoot.Find("rotaryButton").gameObject;
         UIEventListener.Get(rotaryButton).onClick = OnClickRotaryButton;
@@ -143,7 +143,7 @@ public class MainUi : MonoBehaviour {
         EventDispatcher.Instance.AddEventListener(EventNameList.EV_REFRESH_GIFT_PACKAGE_TIME,RefreshAdGiftTime);
         inputTitleText = inputNameImage.transform.Find("Text").GetComponent<Text>();
         inputNameImage.SetActive(false);
-        EventDispatcher.Instance.AddEventListener(EventNameList.EV_REFRESH_MAIN_LANUGAGE_TEXT, RefreshLanguageText);
+        EventDispatcher.Instance.AddEventListener(EventNameList.EV_REFRESH_MAIN_LANGUAGE_TEXT, RefreshLanguageText);
     }
 
     #region 各种按钮的点击事件的响应
@@ -268,7 +268,7 @@ public class MainUi : MonoBehaviour {
     {
         EventDispatcher.Instance.RemoveEventListener(EventNameList.EV_SHOW_MAIN_EFFECT,ShowEffect);
         EventDispatcher.Instance.RemoveEventListener(EventNameList.EV_REFRESH_GIFT_PACKAGE_TIME, RefreshAdGiftTime);
-        EventDispatcher.Instance.RemoveEventListener(EventNameList.EV_REFRESH_MAIN_LANUGAGE_TEXT,RefreshLanguageText);
+        EventDispatcher.Instance.RemoveEventListener(EventNameList.EV_REFRESH_MAIN_LANGUAGE_TEXT,RefreshLanguageText);
     }
 
 

@@ -53,7 +53,7 @@ public class RankPanel : MonoBehaviour {
             if (isPlayerInRank&&!isHaveAddPlayerRank) {
                 if(playerData.score >= rankDataList [rankDataIndex].score)
                 {
-                    InstantiatRankUi(playerData, i + 1);
+                    InstantiateRankUi(playerData, i + 1);
                     isAddPlayerRank=true;
                     isHaveAddPlayerRank=true;
                 }
@@ -62,13 +62,13 @@ public class RankPanel : MonoBehaviour {
             // rankDataIndex advances only when a preset row is drawn, so the preset entry
             // displaced by the player moves down one rank.
             if (!isAddPlayerRank) {
-                InstantiatRankUi (rankDataList [rankDataIndex], i + 1);
+                InstantiateRankUi (rankDataList [rankDataIndex], i + 1);
                 rankDataIndex++;
             }
             }
            }
 
-    private void InstantiatRankUi (RankList rankData, int rankNum) {
+    private void InstantiateRankUi (RankList rankData, int rankNum) {
 
         GameObject rankUiObj=Util.GetObjectByPath("Prefabs/RankUiItem");
         RankUIItem rankUIItem=GameObject.Instantiate(rankUiObj,rankUIRoot).GetComponent<RankUIItem>();

@@ -111,7 +111,7 @@ public class SettingPanel : MonoBehaviour {
 		// Each language button must be named exactly like a LanguageType member; any other name
 		// makes Enum.Parse throw.
 		LanguageType type = (LanguageType) System.Enum.Parse (typeof (LanguageType),obj.name);
-		if(type==LanguageManager.Instance.curLanugageType)
+		if(type==LanguageManager.Instance.curLanguageType)
 		{
 			return;
 		}
@@ -126,7 +126,7 @@ public class SettingPanel : MonoBehaviour {
 		lastLanguageImage=newLanguageImage;
 		RefreshLanguageText();
 		// Repaints this panel's texts first, then tells the main screen to repaint its own.
-		EventDispatcher.Instance.InvokeEvent(EventNameList.EV_REFRESH_MAIN_LANUGAGE_TEXT);
+		EventDispatcher.Instance.InvokeEvent(EventNameList.EV_REFRESH_MAIN_LANGUAGE_TEXT);
 	}
 
 	public void InitLanguageClick()
@@ -135,7 +135,7 @@ public class SettingPanel : MonoBehaviour {
 		foreach (var btn in languageButtons.GetComponentsInChildren<Button>()) {
 			UIEventListener.Get(btn.gameObject).onClick=OnClickLanguage;
 			LanguageType type = (LanguageType) System.Enum.Parse (typeof (LanguageType),btn.name);
-			if(type==LanguageManager.Instance.curLanugageType)
+			if(type==LanguageManager.Instance.curLanguageType)
 			{
 				Image curLanguageImage=btn.GetComponent<Image>();
 				curLanguageImage.sprite=AtlasManager.Instance.GetSpriteByName("UICommon","yellowButton");

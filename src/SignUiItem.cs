@@ -12,7 +12,7 @@ public class SignUiItem : MonoBehaviour
     private AllTypeObject allObjectData;
     private TrailDataObject trailObjectData;
     private SkinDataObject skinObjectData;
-    private SignRewardData curSgnRewardData;
+    private SignRewardData curSignRewardData;
     private ObjectDatas curRewardObject;
 
     private Text dayText;
@@ -30,18 +30,18 @@ public class SignUiItem : MonoBehaviour
     private const string FIRST_DAY_TIME = "FIRST_DAY_TIME";
     /// <summary>
     /// The key is "IS_HAVE_ACCEPT" followed by the reward id, so id 3 uses "IS_HAVE_ACCEPT3". This
-    /// only works after RefreshUi has set curSgnRewardData.
+    /// only works after RefreshUi has set curSignRewardData.
     /// </summary>
     public bool IsHaveAccept
     {
         get
         {
-            return PlayerPrefs.GetInt(IS_HAVE_ACCEPT + curSgnRewardData.id, 0) == 1;
+            return PlayerPrefs.GetInt(IS_HAVE_ACCEPT + curSignRewardData.id, 0) == 1;
         }
         set
         {
             int tempValue = value ? 1 : 0;
-            PlayerPrefs.SetInt(IS_HAVE_ACCEPT + curSgnRewardData.id, tempValue);
+            PlayerPrefs.SetInt(IS_HAVE_ACCEPT + curSignRewardData.id, tempValue);
         }
     }
 
@@ -91,10 +91,10 @@ public class SignUiItem : MonoBehaviour
 
     public void RefreshUi(SignRewardData signRewardData)
     {
-        curSgnRewardData = signRewardData;
+        curSignRewardData = signRewardData;
         // The reward id doubles as the day number shown, as in "3 day".
-        dayText.text = curSgnRewardData.id + " " + LanguageManager.Instance.GetLanguageByKey("day");
-        curRewardObject = allObjectData.GetObjectDataById(curSgnRewardData.rewardId);
+        dayText.text = curSignRewardData.id + " " + LanguageManager.Instance.GetLanguageByKey("day");
+        curRewardObject = allObjectData.GetObjectDataById(curSignRewardData.rewardId);
         // Item types are 1 coin, 2 exchange note, 3 dollar, 4 trail, 5 skin. Only the matching
         // icon is shown.
         trailIcon.gameObject.SetActive(curRewardObject.itemType == AllTypeObject.TRAIL_TYPE);
@@ -104,8 +104,8 @@ public class SignUiItem : MonoBehaviour
         skinIcon.gameObject.SetActive(curRewardObject.itemType == AllTypeObject.SKIN_TYPE);
         haveAcceptIcon.SetActive(IsHaveAccept);
         // An amount of 1 or less shows no number.
-        rewardNum.text = curSgnRewardData.rewardNum > 1 ? "+" + curSgnRewardData.rewardNum.ToString() : string.Empty;
-        // Must run after curSgnRewardData is set, because IsCanAccept and IsHaveAccept read its
+        rewardNum.text = curSignRewardData.rewardNum > 1 ? "+" + curSignRewardData.rewardNum.ToString() : string.Empty;
+        // Must run after curSignRewardData is set, because IsCanAccept and IsHaveAccept read its
         // id.
         getButton.SetActive(IsCanAccept());
 
@@ -134,7 +134,7 @@ public class SignUiItem : MonoBehaviour
         bool tempcanAcceptTime = false;
         DateTime firstDay = GetFirstDay();
         DateTime curTime = DateTime.Now;
-        DateTime curAcceptDay = firstDay.AddDays(curSgnRewardData.id - 1);
+        DateTime curAcceptDay = firstDay.AddDays(curSignRewardData.id - 1);
         bool tempIsSameDay = TimeTools.IsSameDay(curTime, curAcceptDay);
         if (!tempIsSameDay)
         {
@@ -158,11 +158,11 @@ public class SignUiItem : MonoBehaviour
                 case AllTypeObject.COIN_TYPE:
                     goto case AllTypeObject.CASH_TYPE;
                 case AllTypeObject.EXCHANGE_RATE_TYPE:
-                    UserDataManager.Instance.ChangeExchangeNote(curSgnRewardData.rewardNum);
+                    UserDataManager.Instance.ChangeExchangeNote(curSignRewardData.rewardNum);
                     break;
                 case AllTypeObject.CASH_TYPE:
-                    UserDataManager.Instance.ChangeDollar(curSgnRewardData.rewardNum);
-                    TalkingDataTools.Instance.TkGetVirtualMonney(curSgnRewardData.rewardNum, "签到奖励");
+                    UserDataManager.Instance.ChangeDollar(curSignRewardData.rewardNum);
+                    TalkingDataTools.Instance.TkGetVirtualMonney(curSignRewardData.rewardNum, "签到奖励");
                     break;
                 case AllTypeObject.SKIN_TYPE:
                     skinObjectData.SetSkinUnlockSta(curRewardObject.itemId, true);

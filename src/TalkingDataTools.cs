@@ -90,7 +90,7 @@ public class TalkingDataTools
     #endregion
     #region 单例
     private static AndroidJavaObject TkAndroidObject;
-    private static TalkingDataTools _insatnce;
+    private static TalkingDataTools _instance;
 
     /// <summary>
     /// Private constructor, so the object is only obtained through Instance.
@@ -104,14 +104,14 @@ public class TalkingDataTools
     {
         get
         {
-            if (_insatnce == null)
+            if (_instance == null)
             {
-                _insatnce = new TalkingDataTools();
+                _instance = new TalkingDataTools();
                 // The native object is created only here, together with the instance, so any call
                 // has to go through Instance first.
                 TkAndroidObject = new AndroidJavaObject("com.zenledor.cashballwinner.TalkingDataClass");
             }
-            return _insatnce;
+            return _instance;
         }
     }
     #endregion

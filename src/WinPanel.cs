@@ -13,11 +13,11 @@ public class WinPanel : MonoBehaviour
     private GameObject adDoubleRewardButton;
     private Text adDoubleRewardText;
     /// <summary>
-    /// While true, Update counts the label up from changeNumer to targetCashNum at changeSpeed per
+    /// While true, Update counts the label up from changeNumber to targetCashNum at changeSpeed per
     /// second.
     /// </summary>
     private bool isStartChangeCoin = false;
-    private float changeNumer = 0;
+    private float changeNumber = 0;
     public int changeSpeed = 50;
     private int targetCashNum = 0;
     public int RewardCashNum = 0;
@@ -41,16 +41,16 @@ public class WinPanel : MonoBehaviour
         {
             // With a reward of 100 and a speed of 50, the label goes from 100 to 200 in about 2
             // seconds.
-            changeNumer = changeNumer + Time.deltaTime * changeSpeed;
-            if (changeNumer >= targetCashNum)
+            changeNumber = changeNumber + Time.deltaTime * changeSpeed;
+            if (changeNumber >= targetCashNum)
             {
-                // Snaps to the exact target so the fraction left in changeNumer never shows.
+                // Snaps to the exact target so the fraction left in changeNumber never shows.
                 rewardNum.text = "+ " + targetCashNum;
                 isStartChangeCoin = false;
             }
             else
             {
-                rewardNum.text = "+ " + (int)changeNumer;
+                rewardNum.text = "+ " + (int)changeNumber;
             }
         }
     }
@@ -106,7 +106,7 @@ public class WinPanel : MonoBehaviour
         TalkingDataTools.Instance.TkGetVirtualMonney(RewardCashNum, "通过关卡 看广告奖励翻倍");
         // The label counts up from the base amount to twice the base, which is the total paid out.
         targetCashNum = RewardCashNum * 2;
-        changeNumer = RewardCashNum;
+        changeNumber = RewardCashNum;
         isStartChangeCoin = true;
     }
 }

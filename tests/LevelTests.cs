@@ -32,7 +32,7 @@ public class LevelTests
         Levels.ContinueFailTime = 3;
         string output = Game.Run("send LevelManager FinishLevel");
         Assert.Contains("TkEvent(TK_WIN_GAME, )", output);
-        Assert.Equal(1, Levels.HaveFinishMosetLevel);
+        Assert.Equal(1, Levels.HaveFinishMostLevel);
         Assert.Equal(0, Levels.ContinueFailTime);
         Assert.Null(UIManager.Instance.PeekUi());
         Game.Run("wait 2");
@@ -48,9 +48,9 @@ public class LevelTests
     public void FinishLevelSendsReplaysToTheFrontierAndPicksAnotherLevelOnceAllAreWon()
     {
         Play();
-        Levels.HaveFinishMosetLevel = 2;
+        Levels.HaveFinishMostLevel = 2;
         Levels.FinishLevel(false);
-        Assert.Equal(2, Levels.HaveFinishMosetLevel);
+        Assert.Equal(2, Levels.HaveFinishMostLevel);
         Game.Run("send LevelManager CreateLevel");
         Assert.True(Game.Shown("Levels/LeveEnviron3(Clone)"));
         Levels.FinishLevel(false);
@@ -120,7 +120,7 @@ public class LevelTests
         Assert.True(Game.Shown("skipButton"));
         Game.Run("click skipButton", "wait 0.1");
         Assert.Null(UIManager.Instance.PeekUi());
-        Assert.Equal(1, Levels.HaveFinishMosetLevel);
+        Assert.Equal(1, Levels.HaveFinishMostLevel);
         Assert.True(Game.Shown("Levels/LeveEnviron2(Clone)"));
         Game.Run("wait 2.1");
         Assert.Null(UIManager.Instance.PeekUi());
