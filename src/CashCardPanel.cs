@@ -203,7 +203,8 @@ public class CashCardPanel : MonoBehaviour {
         cardPanel.gameObject.SetActive(true);
         cardPanelValue.text = cashCardData.moneyValue + "$";
         cardPanelName.text = cashCardData._name;
-        cardPanelSprite.sprite = AtlasManager.Instance.GetSpriteByName(cashCardData.atlasName, cashCardData.spriteName);
+        // Shows the sprite the list item already holds, so a tap makes no new sprite.
+        cardPanelSprite.sprite = cashCardUiItem.transform.Find("cashCardIcon").GetComponent<Image>().sprite;
         // Uses the item's comma-formatted price so the detail matches the list entry.
         cardPanelPrice.text = LanguageManager.Instance.GetLanguageByKey("price") + cashCardUiItem.GetPriceStr()+" "+ LanguageManager.Instance.GetLanguageByKey("cash");
         cardPanelNotEnough.gameObject.SetActive(!isEnough);

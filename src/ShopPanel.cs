@@ -127,11 +127,13 @@ public class ShopPanel : MonoBehaviour
         // Remembers which item asked for an ad. The unlock happens only when ShowVedioAdComplete
         // runs later.
         curAdSkinItem = adSkinItem;
+        curAdTrailItem = null;
     }
 
     public void GetTrailByAd(TrailShopItem adTrailItem)
     {
         curAdTrailItem = adTrailItem;
+        curAdSkinItem = null;
     }
 
     public void OnClickSkinShop(GameObject obj)
@@ -183,13 +185,13 @@ public class ShopPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Called once the video ad has finished. It rewards the item remembered by GetSkinByAd or
-    /// GetTrailByAd, picked by whichever tab is open now. If no ad item was recorded for that tab,
+    /// Called once the video ad has finished. It rewards the item remembered by the last
+    /// GetSkinByAd or GetTrailByAd, whichever tab is open now. If no ad item was recorded,
     /// nothing happens.
     /// </summary>
     public void ShowVedioAdComplete()
     {
-        if (isSkinShop)
+        if (curAdTrailItem == null)
         {
             if (curAdSkinItem != null)
             {
