@@ -10,15 +10,15 @@ public class AndroidNativeUtils : MonoBehaviour
 	private void Awake()
 	{
 		// The first instance to wake keeps Instance; later ones do not replace it.
-		if (AndroidNativeUtils.Instance == null)
+		if (Instance == null)
 		{
-			AndroidNativeUtils.Instance = this;
+			Instance = this;
 		}
 	}
 
 	private void Start()
 	{
-		this.m_AndroidObject = this.currentActivity;
+		m_AndroidObject = currentActivity;
 	}
 
 	public AndroidJavaClass MainActivity
@@ -46,7 +46,7 @@ public class AndroidNativeUtils : MonoBehaviour
             {
                 // When MainActivity is null, the call throws NullReferenceException, which is
                 // caught here, so the result is null.
-                return this.MainActivity.GetStatic<AndroidJavaObject>("currentActivity");
+                return MainActivity.GetStatic<AndroidJavaObject>("currentActivity");
 			}
             catch (Exception)
             {
@@ -61,26 +61,26 @@ public class AndroidNativeUtils : MonoBehaviour
 	/// </summary>
 	public bool Call_bool(string methodName, params object[] args)
 	{
-		return this.m_AndroidObject.CallStatic<bool>(methodName, args);
+		return m_AndroidObject.CallStatic<bool>(methodName, args);
 	}
 	public string Call_string(string methodName, params object[] args)
 	{
-        return this.m_AndroidObject.CallStatic<string>(methodName, args);
+        return m_AndroidObject.CallStatic<string>(methodName, args);
     }
     public long Call_long(string methodName, params object[] args)
     {
-        return this.m_AndroidObject.CallStatic<long>(methodName, args);
+        return m_AndroidObject.CallStatic<long>(methodName, args);
     }
     public int Call_int(string methodName, params object[] args)
     {
-        return this.m_AndroidObject.CallStatic<int>(methodName, args);
+        return m_AndroidObject.CallStatic<int>(methodName, args);
     }
     public float Call_float(string methodName, params object[] args)
     {
-        return this.m_AndroidObject.CallStatic<float>(methodName, args);
+        return m_AndroidObject.CallStatic<float>(methodName, args);
     }
     public void Call(string methodName, params object[] args)
     {
-        this.m_AndroidObject.CallStatic(methodName, args);
+        m_AndroidObject.CallStatic(methodName, args);
     }
 }

@@ -28,14 +28,14 @@ public class UIManager : MonoBehaviour
 	{
 		// Written with DateTime.ToString() and read with Convert.ToDateTime, both in the invariant
 		// culture, so the stored text stays parseable when the device's culture changes.
-		string timeStr = PlayerPrefs.GetString(UIManager.FIRST_DAY_LOGIN_TIME, string.Empty);
+		string timeStr = PlayerPrefs.GetString(FIRST_DAY_LOGIN_TIME, string.Empty);
 		if (timeStr != string.Empty)
 		{
 			return Convert.ToDateTime(timeStr, CultureInfo.InvariantCulture);
 		}
 		else
 		{
-			PlayerPrefs.SetString(UIManager.FIRST_DAY_LOGIN_TIME, DateTime.Now.ToString(CultureInfo.InvariantCulture));
+			PlayerPrefs.SetString(FIRST_DAY_LOGIN_TIME, DateTime.Now.ToString(CultureInfo.InvariantCulture));
 			return DateTime.Now;
 		}
 	}
@@ -56,9 +56,9 @@ public class UIManager : MonoBehaviour
 	private void Update()
 	{
 		// The flag only resets itself; nothing else reads it here.
-		if (this.test)
+		if (test)
 		{
-			this.test = false;
+			test = false;
         }
     }
 
@@ -66,7 +66,7 @@ public class UIManager : MonoBehaviour
 	{
 		// Check is false when this type is already on the stack. Then nothing is created and null
 		// is returned.
-		if (!this.Check(_type))
+		if (!Check(_type))
 		{
 			return null;
         }
@@ -79,109 +79,109 @@ public class UIManager : MonoBehaviour
 			{
 			    case UIType.UI_MAIN:
 				    uiclass = new UIClass();
-				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/MainUi"),base.transform);
+				    obj = Instantiate(Util.GetObjectByPath("UIPanel/MainUi"), transform);
 				    uiclass.obj = obj;
 				    uiclass.type = _type;
-				    UIManager.m_stack.Push(uiclass);
+				    m_stack.Push(uiclass);
 				    break;
 			    case UIType.UI_ATM:
 				    uiclass = new UIClass();
-				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/MoneyExchangePanel"), base.transform);
+				    obj = Instantiate(Util.GetObjectByPath("UIPanel/MoneyExchangePanel"), transform);
 				    uiclass.obj = obj;
 				    uiclass.type = _type;
-				    UIManager.m_stack.Push(uiclass);
+				    m_stack.Push(uiclass);
 				    break;
 			    case UIType.UI_ROTARY:
 				    uiclass = new UIClass();
-				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/RotaryPanel"), base.transform);
+				    obj = Instantiate(Util.GetObjectByPath("UIPanel/RotaryPanel"), transform);
 				    uiclass.obj = obj;
 				    uiclass.type = _type;
-				    UIManager.m_stack.Push(uiclass);
+				    m_stack.Push(uiclass);
 				    break;
 			    case UIType.UI_RANK:
 				    uiclass = new UIClass();
-				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/RankPanel"), base.transform);
+				    obj = Instantiate(Util.GetObjectByPath("UIPanel/RankPanel"), transform);
 				    uiclass.obj = obj;
 				    uiclass.type = _type;
-				    UIManager.m_stack.Push(uiclass);
+				    m_stack.Push(uiclass);
 				    break;
 			    case UIType.UI_SHOP:
 				    uiclass = new UIClass();
-				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/ShopPanel"), base.transform);
+				    obj = Instantiate(Util.GetObjectByPath("UIPanel/ShopPanel"), transform);
 				    uiclass.obj = obj;
 				    uiclass.type = _type;
-				    UIManager.m_stack.Push(uiclass);
+				    m_stack.Push(uiclass);
 				    break;
 			    case UIType.UI_GIFT_PACKAGE:
 				    uiclass = new UIClass();
-				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/GiftPackagePanel"),base.transform);
+				    obj = Instantiate(Util.GetObjectByPath("UIPanel/GiftPackagePanel"), transform);
 				    uiclass.obj = obj;
 				    uiclass.type = _type;
-				    UIManager.m_stack.Push(uiclass);
+				    m_stack.Push(uiclass);
 				    break;
 			    case UIType.UI_SIGN_PANEL:
 				    uiclass = new UIClass();
-				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/signPanel"),base.transform);
+				    obj = Instantiate(Util.GetObjectByPath("UIPanel/signPanel"), transform);
 				    uiclass.obj = obj;
 				    uiclass.type = _type;
-				    UIManager.m_stack.Push(uiclass);
+				    m_stack.Push(uiclass);
 				    break;
 			    case UIType.UI_CASH_CARD:
 				    uiclass = new UIClass();
-				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/CashCardPanel"),base.transform);
+				    obj = Instantiate(Util.GetObjectByPath("UIPanel/CashCardPanel"), transform);
 				    uiclass.obj = obj;
 				    uiclass.type = _type;
-				    UIManager.m_stack.Push(uiclass);
+				    m_stack.Push(uiclass);
 				    break;
                 case UIType.UI_GAME_OVER:
                     uiclass = new UIClass();
-                    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/GameOverPanel"), base.transform);
+                    obj = Instantiate(Util.GetObjectByPath("UIPanel/GameOverPanel"), transform);
                     uiclass.obj = obj;
                     uiclass.type = _type;
-                    UIManager.m_stack.Push(uiclass);
+                    m_stack.Push(uiclass);
                     break;
 
                 case UIType.UI_FINISH_LEVEL:
 				    uiclass = new UIClass();
-				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/WinPanel"), base.transform);
+				    obj = Instantiate(Util.GetObjectByPath("UIPanel/WinPanel"), transform);
 				    uiclass.obj = obj;
 				    uiclass.type = _type;
-				    UIManager.m_stack.Push(uiclass);
+				    m_stack.Push(uiclass);
 				    break;
 			    case UIType.UI_EVALUATE:
 				    uiclass = new UIClass();
-				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/EvaluatePanel"), base.transform);
+				    obj = Instantiate(Util.GetObjectByPath("UIPanel/EvaluatePanel"), transform);
 				    uiclass.obj = obj;
 				    uiclass.type = _type;
-				    UIManager.m_stack.Push(uiclass);
+				    m_stack.Push(uiclass);
 				    break;
 			    case UIType.UI_SETTING:
 				    uiclass = new UIClass();
-				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/SettingPanel"), base.transform);
+				    obj = Instantiate(Util.GetObjectByPath("UIPanel/SettingPanel"), transform);
 				    uiclass.obj = obj;
 				    uiclass.type = _type;
-				    UIManager.m_stack.Push(uiclass);
+				    m_stack.Push(uiclass);
 				    break;
 			    case UIType.UI_ACHIEVEMENT:
 				    uiclass = new UIClass();
-				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/AchievePanel"), base.transform);
+				    obj = Instantiate(Util.GetObjectByPath("UIPanel/AchievePanel"), transform);
 				    uiclass.obj = obj;
 				    uiclass.type = _type;
-				    UIManager.m_stack.Push(uiclass);
+				    m_stack.Push(uiclass);
 				    break;
 			    case UIType.UI_INSERT_AD_TIP:
 				    uiclass = new UIClass();
-				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/InterstitialTipPanel"), base.transform);
+				    obj = Instantiate(Util.GetObjectByPath("UIPanel/InterstitialTipPanel"), transform);
 				    uiclass.obj = obj;
 				    uiclass.type = _type;
-				    UIManager.m_stack.Push(uiclass);
+				    m_stack.Push(uiclass);
 				    break;
 			    case UIType.UI_NO_AD_TIP:
 				    uiclass = new UIClass();
-				    obj = UnityEngine.Object.Instantiate<GameObject>(Util.GetObjectByPath("UIPanel/NoAdTipPanel"), base.transform);
+				    obj = Instantiate(Util.GetObjectByPath("UIPanel/NoAdTipPanel"), transform);
 				    uiclass.obj = obj;
 				    uiclass.type = _type;
-				    UIManager.m_stack.Push(uiclass);
+				    m_stack.Push(uiclass);
 				    break;
 			}
 			return uiclass;
@@ -190,11 +190,11 @@ public class UIManager : MonoBehaviour
 
 	private bool Check(UIType type)
 	{
-		if (UIManager.m_stack.Count > 0)
+		if (m_stack.Count > 0)
 		{
 			// Scans the whole stack, not just the top, so a type buried under other panels still
 			// blocks reopening.
-			foreach (UIClass uiclass in UIManager.m_stack)
+			foreach (UIClass uiclass in m_stack)
 			{
 				if (uiclass.type == type)
 				{
@@ -211,20 +211,20 @@ public class UIManager : MonoBehaviour
 	/// </summary>
 	public void PopUi()
 	{
-		if (UIManager.m_stack.Count > 0)
+		if (m_stack.Count > 0)
 		{
-			UIClass uiclass = UIManager.m_stack.Pop();
+			UIClass uiclass = m_stack.Pop();
 			// Destroy takes effect at the end of the frame, but the entry is already off the
 			// stack.
-			UnityEngine.Object.Destroy(uiclass.obj);
+			Destroy(uiclass.obj);
 		}
 	}
 
 	public void PopAll()
 	{
-		while (UIManager.m_stack.Count > 0)
+		while (m_stack.Count > 0)
 		{
-			this.PopUi();
+			PopUi();
 		}
 	}
 
@@ -233,9 +233,9 @@ public class UIManager : MonoBehaviour
 	/// </summary>
 	public UIClass PeekUi()
 	{
-		if (UIManager.m_stack.Count > 0)
+		if (m_stack.Count > 0)
 		{
-			return UIManager.m_stack.Peek();
+			return m_stack.Peek();
 		}
 		else
 		{
