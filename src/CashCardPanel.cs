@@ -80,7 +80,7 @@ public class CashCardPanel : MonoBehaviour {
         closeButton = transform.Find("closeButton").gameObject;
         UIEventListener.Get(closeButton).onClick = CloseThis;
 
-        cardPanel = transform.Find("changeDesImage").transform;
+        cardPanel = transform.Find("changeDesImage");
         // Tapping the detail panel's background hides it again.
         UIEventListener.Get(cardPanel.gameObject).onClick = (GameObject obj) =>
         {

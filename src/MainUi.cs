@@ -114,7 +114,7 @@ public class MainUi : MonoBehaviour {
         shopButton = buttonsRoot.Find("shopButton").gameObject;
         UIEventListener.Get(shopButton).onClick = OnClickShopButton;
 
-        achieveButton = buttonsRoot.transform.Find("achieveButton").gameObject;
+        achieveButton = buttonsRoot.Find("achieveButton").gameObject;
         UIEventListener.Get(achieveButton).onClick = OnClickAchieve;
 
         rotaryButton = buttonsRoot.Find("rotaryButton").gameObject;

@@ -25,7 +25,7 @@ public class RankPanel : MonoBehaviour {
         closeButton = transform.Find ("CloseButton").gameObject;
         UIEventListener.Get (closeButton).onClick = CloseThis;
 
-        rankUIRoot = transform.Find ("Scroll View/Viewport/Content").transform;
+        rankUIRoot = transform.Find ("Scroll View/Viewport/Content");
 
         playerData = new RankList ();
         playerData._name = UserDataManager.Instance.UserName;

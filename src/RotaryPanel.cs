@@ -212,7 +212,7 @@ public class RotaryPanel : MonoBehaviour {
         exchangeText = transform.Find ("ExchangeRate/exchangeText").GetComponent<Text> ();
 
         pointAnimation = transform.Find ("pointer/zhizheng").GetComponent<Animation> ();
-        pointPos = transform.Find ("pointer/zhizhenpos").transform;
+        pointPos = transform.Find ("pointer/zhizhenpos");
 
         adLimitText = adButton.transform.Find ("times").GetComponent<Text> ();
         RefreshAdRotaryText ();
@@ -297,7 +297,7 @@ public class RotaryPanel : MonoBehaviour {
             // Slot i maps to the child named "Item" plus i + 1, and that child's position sets the
             // stop angle.
             var item = this.transform.Find ("rotary/Item" + (index + 1));
-            targetAngle = GetRotateAngle (item.transform.localPosition);
+            targetAngle = GetRotateAngle (item.localPosition);
 
             if (GetReward (index + 1)) {
                 curRewardIndex = index + 1;

@@ -38,23 +38,23 @@ public class SettingPanel : MonoBehaviour {
 	public void InitComponent () {
 		titleText=transform.Find("title").GetComponent<Text>();
 		allContain = transform.Find("AllContain");
-		voiceText = allContain.transform.Find("Voice/Text").GetComponent<Text>();
-		vibrateText = allContain.transform.Find("Vibrate/Text").GetComponent<Text>();
-		languageText = allContain.transform.Find("languageText").GetComponent<Text>();
+		voiceText = allContain.Find("Voice/Text").GetComponent<Text>();
+		vibrateText = allContain.Find("Vibrate/Text").GetComponent<Text>();
+		languageText = allContain.Find("languageText").GetComponent<Text>();
 
-		openVoiceButton = allContain.transform.Find("Voice/openVoice").gameObject;
+		openVoiceButton = allContain.Find("Voice/openVoice").gameObject;
 		openVoiceButton.SetActive(!UserDataManager.Instance.IsCloseVoice);
 		UIEventListener.Get (openVoiceButton).onClick = OnClickVoiceButton;
 
-		closeVoiceButton = allContain.transform.Find("Voice/closeVoice").gameObject;
+		closeVoiceButton = allContain.Find("Voice/closeVoice").gameObject;
 		closeVoiceButton.SetActive(UserDataManager.Instance.IsCloseVoice);
 		UIEventListener.Get (closeVoiceButton).onClick = OnClickVoiceButton;
 
-		openVibrateButton = allContain.transform.Find("Vibrate/openVibrate").gameObject;
+		openVibrateButton = allContain.Find("Vibrate/openVibrate").gameObject;
 		openVibrateButton.SetActive(!UserDataManager.Instance.IsCloseShake);
 		UIEventListener.Get(openVibrateButton).onClick=OnClickVibrate;
 
-		closeVibrateButton = allContain.transform.Find("Vibrate/closeVibrate").gameObject;
+		closeVibrateButton = allContain.Find("Vibrate/closeVibrate").gameObject;
 		closeVibrateButton.SetActive(UserDataManager.Instance.IsCloseShake);
 		UIEventListener.Get(closeVibrateButton).onClick=OnClickVibrate;
 
@@ -131,7 +131,7 @@ public class SettingPanel : MonoBehaviour {
 
 	public void InitLanguageClick()
 	{
-		var languageButtons=allContain.transform.Find("languageButtons");
+		var languageButtons=allContain.Find("languageButtons");
 		foreach (var btn in languageButtons.GetComponentsInChildren<Button>()) {
 			UIEventListener.Get(btn.gameObject).onClick=OnClickLanguage;
 			LanguageType type = (LanguageType) System.Enum.Parse (typeof (LanguageType),btn.name);

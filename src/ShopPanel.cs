@@ -67,8 +67,8 @@ public class ShopPanel : MonoBehaviour
         UIEventListener.Get(trailShopButton.gameObject).onClick = OnClickTrailShop;
         trailShopText = trailShopButton.transform.Find("Text").GetComponent<Text>();
         trailShopText.text = LanguageManager.Instance.GetLanguageByKey("trail_effect");
-        skinRoot = skinShop.transform.Find("Scroll View/Viewport/Content").transform;
-        trailRoot = trailShop.transform.Find("Scroll View/Viewport/Content").transform;
+        skinRoot = skinShop.transform.Find("Scroll View/Viewport/Content");
+        trailRoot = trailShop.transform.Find("Scroll View/Viewport/Content");
 
         skinDataObject = ScriptObjectManager.Instance.GetScriptObjectByName("SkinDataObject") as SkinDataObject;
         skinDataList = skinDataObject.GetSkinDataList();

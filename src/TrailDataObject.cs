@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-[CreateAssetMenuAttribute(menuName = "ScriptObject/TrailDataObject")]
+[CreateAssetMenu(menuName = "ScriptObject/TrailDataObject")]
 public class TrailDataObject : ScriptableObject
 {
     public List<TrailData> trailList;
