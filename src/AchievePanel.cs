@@ -111,8 +111,6 @@ public class AchievePanel : MonoBehaviour
     /// </summary>
     public void GetRewardShow(AchievementData achieveData)
     {
-        int num = achieveData.rewardNum;
-
         ObjectDatas data = allTypeObject.GetObjectDataById(achieveData.rewardId);
 
         getRewardIcon.gameObject.SetActive(data.itemType == AllTypeObject.EXCHANGE_RATE_TYPE || data.itemType == AllTypeObject.CASH_TYPE);

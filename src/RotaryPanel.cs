@@ -405,7 +405,7 @@ public class RotaryPanel : MonoBehaviour {
         if (ts.TotalSeconds <= 0) {
             FinishTimingAd ();
         } else {
-            string str = TimeTools.GetMinuteStrByTs (ts);
+            TimeTools.GetMinuteStrByTs (ts);
         }
     }
 
