@@ -12,7 +12,7 @@ public class CashCardPanel : MonoBehaviour {
 
     private Transform cashCardRoot;
 
-    private CashCardObject cashCardDataobject;
+    private CashCardObject cashCardObject;
 
     private Transform cardPanel;
 
@@ -76,7 +76,7 @@ public class CashCardPanel : MonoBehaviour {
         // Card items are created under this content node; the same node's GridLayoutGroup gets its
         // spacing set at the end of InitComponent.
         cashCardRoot = transform.Find("Scroll View/Viewport/Content");
-        cashCardDataobject = ScriptObjectManager.Instance.GetScriptObjectByName("CashCardObject") as CashCardObject;
+        cashCardObject = ScriptObjectManager.Instance.GetScriptObjectByName("CashCardObject") as CashCardObject;
         closeButton = transform.Find("closeButton").gameObject;
         UIEventListener.Get(closeButton).onClick = CloseThis;
 
@@ -140,7 +140,7 @@ public class CashCardPanel : MonoBehaviour {
     /// </summary>
     void InitCashCardUi()
     {
-        List<CashCardData> cardDatas = cashCardDataobject.GetCashCardDatas();
+        List<CashCardData> cardDatas = cashCardObject.GetCashCardDatas();
         foreach(CashCardData data in cardDatas)
         {
             GameObject cashCardPrefab = Util.GetObjectByPath("Prefabs/CashCardUiItem");

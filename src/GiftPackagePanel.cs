@@ -14,7 +14,7 @@ public class GiftPackagePanel : MonoBehaviour {
 
     private Text title;
 
-    private Text addDiamondNumText;
+    private Text addDollarNumText;
 
     public int addDollarNum = 100;
 
@@ -72,8 +72,8 @@ public class GiftPackagePanel : MonoBehaviour {
     {
         title = transform.Find("title").GetComponent<Text>();
         title.text = LanguageManager.Instance.GetLanguageByKey("gift_package");
-        addDiamondNumText =  transform.Find("diamondAddNum").GetComponent<Text>();
-        addDiamondNumText.text = "+"+addDollarNum.ToString();
+        addDollarNumText =  transform.Find("diamondAddNum").GetComponent<Text>();
+        addDollarNumText.text = "+"+addDollarNum.ToString();
 
         adButton = transform.Find("adButton").gameObject;
         adButtonText = adButton.transform.Find("Text").GetComponent<Text>();

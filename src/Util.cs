@@ -33,13 +33,13 @@ public class Util
         }
     }
 
-    public static Dictionary<string, AudioClip> audioSources = new Dictionary<string, AudioClip>();
+    public static Dictionary<string, AudioClip> audioClips = new Dictionary<string, AudioClip>();
 
     public static AudioClip GetVoiceByName(string name)
     {
-        if (audioSources.ContainsKey(name))
+        if (audioClips.ContainsKey(name))
         {
-            return audioSources[name];
+            return audioClips[name];
         }
         // Only clips that load are cached, so a missing name loads and logs again on every
         // request.
@@ -50,7 +50,7 @@ public class Util
         }
         else
         {
-            audioSources.Add(name, c);
+            audioClips.Add(name, c);
         }
         return c;
     }
